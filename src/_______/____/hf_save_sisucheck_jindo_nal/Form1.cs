@@ -1,0 +1,1019 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Diagnostics;
+using System.Text;
+using System.IO;
+using System.Data.OleDb;
+using inicls;
+
+namespace dravalio.schoolmaster.hf_save_subjyearplan
+{
+    public partial class Form1 : System.Windows.Forms.Form
+    {
+		public void save_jujae_tonghap_jindo2(int hakgi,  bigo_joung bigoj)
+		{
+			
+			List<string> two_subj_her = new List<string>(1);
+			two_subj_her.Add("주");
+
+			string[] cchangsubjs = null;
+
+			g_siilsu_get.Form1 g_siilsu = new g_siilsu_get.Form1(1);
+			
+			bool bang_mode = false;
+			
+			if (IniControl.getIni(@".\sett.ini", "set", "bangno") == "1")
+			{
+				bang_mode = true;
+				g_siilsu.conv_bangsisu();
+			}
+
+			List<string> g1 = new List<string>(150);
+			List<string> g2 = new List<string>(150);
+			List<string> g3 = new List<string>(150);
+			List<string> g4 = new List<string>(150);
+			List<string> g5 = new List<string>(150);
+			List<string> g6 = new List<string>(150);
+			List<string> g7 = new List<string>(150);
+			List<string> g8 = new List<string>(150);
+			List<string> g9 = new List<string>(150);
+			List<string> g10 = new List<string>(150);
+			List<string> g11 = new List<string>(150);
+			List<string> g12 = new List<string>(150);
+			List<string> g13 = new List<string>(150);
+			List<string> g14 = new List<string>(150);
+			List<string> g15 = new List<string>(150);
+			List<string> g16 = new List<string>(150);
+			
+			List<int> g17 = new List<int>(20);
+			List<string> g18 = new List<string>(150);
+			List<string> g19 = new List<string>(150);
+			
+			List<string> g20 = new List<string>(40);
+			
+			string s1;
+			string s2;
+			string s3;
+			
+			OleDbDataReader dr1;
+			
+			int stw1;
+			int sti1;
+			bool stw_exist;
+
+			{
+				string file1 = @".\prt_db\sisucheck\junae_tonghap2\sisucheck_pfdb_";
+				
+				string tablehead = g_siilsu.get_fromfile(file1 + "2tablehead");
+				
+				string cell1 = g_siilsu.get_fromfile(file1 + "3row1");
+				string cell2 = g_siilsu.get_fromfile(file1 + "3row2");
+				
+				string cellweek = g_siilsu.get_fromfile(file1 + "cellweek2");
+				
+				string celldan = g_siilsu.get_fromfile(file1 + "celldan2");
+				
+				
+				string cell3 = g_siilsu.get_fromfile(file1 + "3row3");
+				
+				StringBuilder sb = new StringBuilder(1000000);
+				StringBuilder sb111 = new StringBuilder(10000);
+
+				string page_break_str = @"</TABLE><CHAR /></TEXT></P><P ColumnBreak=""false"" PageBreak=""true"" ParaShape=""1"" Style=""0""><TEXT CharShape=""1"">";
+				string[] user_school = IniControl.getIni(@".\usd.ini", "login", "user").Split(new char[1] { '_' });
+				
+				string as_year = IniControl.getIni(@".\inis.ini", "ayear", "ayear");
+				
+				int all_week = 0;
+
+				sb.Append(g_siilsu.get_fromfile(file1 + "1pre"));
+				string[] gfont = IniControl.getIni(@".\printhml.ini", "gyangsic", "gfont").Split(new char[1] { 'ロ' });
+				sb.Replace("レ폰트1", gfont[4]);
+				sb.Replace("レ폰트2", gfont[0]);
+				sb.Replace("レ폰트3", gfont[3]);
+				sb.Replace("レ폰트4", gfont[2]);
+				sb.Replace("レ폰트5", gfont[1]);
+				sb.Replace("レ배경색1", gfont[5]);
+
+				bool ischang = false;
+				
+				string ayeartable_db = @"bin\year_table.mdb";
+				string sisul1 = @"bin\sj1.mdb";
+				string sisul2 = @"bin\sj2.mdb";
+
+				OleDbConnection year_table_db_conn = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + ayeartable_db);
+				year_table_db_conn.Open();
+				
+				OleDbConnection recheck1_file_conn1 = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sisul1);
+				recheck1_file_conn1.Open();
+				
+				OleDbConnection recheck1_file_conn2 = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sisul2);
+				recheck1_file_conn2.Open();
+				
+
+				s1 = "Select st2, stw From time_table where u1 = \'" + "2" + "\'";
+				OleDbCommand year_table_db_cmd1 = new OleDbCommand(s1, year_table_db_conn);
+				dr1 = year_table_db_cmd1.ExecuteReader();
+				dr1.Read();
+				stw1 = int.Parse(dr1[0].ToString());
+				sti1 = int.Parse(dr1[1].ToString());
+				dr1.Close();
+
+				stw_exist = true;
+
+
+				if (IniControl.getIni(@".\sett.ini", "set", "st2week") != "1")
+				{
+					stw_exist = false;
+				}
+				else
+				{
+					sti1--;
+				}
+
+				List<string> ssa2 = new List<string>();
+				
+
+				if (cchangsubjs == null)
+				{
+					for (int i = 0; i < two_subj_her.Count; i++)
+					{
+						ssa2.Add("'창', '자', '동', '봉', '진', '안'");	
+					}
+				}
+				else 
+				{
+					foreach(string s9 in cchangsubjs)
+					{
+						ssa2.Add("'" + s9 + "'");	
+					}
+					
+					if (ssa2.Count != two_subj_her.Count)
+					{
+						MessageBox.Show("창체세부영역 오류! 과목수를 창체 세부영역과 같이 만드세요.");
+						return;
+					}
+				}
+
+				for (int i = 0; i < two_subj_her.Count; i++)
+				{
+					string subj_full = two_subj_her[i];
+					s3 = subj_full[0].ToString();
+					s2 = ssa2[i];
+
+					g1.Clear();
+					g2.Clear();
+					g3.Clear();
+					g4.Clear();
+					g5.Clear();
+					g6.Clear();
+					g7.Clear();
+					g8.Clear();
+
+					g9.Clear();
+					g10.Clear();
+					g11.Clear();
+					g12.Clear();
+					g13.Clear();
+					g14.Clear();
+					g15.Clear();
+					g16.Clear();
+					g17.Clear();
+					g18.Clear();
+					g19.Clear();
+					g20.Clear();
+
+					int allcount1 = 0;
+
+					s1 = "Select aweekt, adate, aday, ailsu From year_table where ano < " + stw1.ToString() + " and asubj = '" + s3 + "' and ailsu in ( '1', '4', '5') order by ano";
+
+					OleDbCommand year_table_cmd1 = new OleDbCommand(s1, year_table_db_conn);
+					dr1 = year_table_cmd1.ExecuteReader();
+					while (dr1.Read())
+					{
+						g1.Add(dr1[0].ToString());
+						g2.Add(dr1[1].ToString());
+						g3.Add(dr1[2].ToString());
+						allcount1++;
+					}
+					dr1.Close();
+
+					if (g2.Count != 0)
+					{
+						s1 = @"Select sdan, ssub, scs, sct, sgs, stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, sp_t From " + s3 + " order by sgno";
+                        OleDbCommand recheck1_file_cmd1 = new OleDbCommand(s1, recheck1_file_conn1);
+						dr1 = recheck1_file_cmd1.ExecuteReader();
+						while (dr1.Read())
+						{
+							if (dr1[1].ToString() != "")
+							{
+								g5.Add(dr1[1].ToString());
+							}
+							else
+							{
+								g5.Add("-담임 재량-");
+							}
+
+							g6.Add(dr1[2].ToString() + "/" + dr1[3].ToString());
+
+							g8.Add(dr1[5].ToString());
+
+							g4.Add(dr1[0].ToString());
+							if (ischangche(dr1[6].ToString()))
+							{
+								g7.Add("");
+
+							}
+							else
+							{
+								g7.Add(dr1[4].ToString());
+							}
+							string ss11 = smhamsu.Class1.convert_tolongname(dr1[6].ToString());
+							g11.Add(ss11);
+							g12.Add(dr1[12].ToString());
+							g9.Add(dr1[11].ToString());
+
+							g10.Add(dr1[7].ToString());
+
+							string s7 = dr1[8].ToString() + "(" + dr1[9].ToString() + ")-" + dr1[10].ToString();
+
+							g13.Add(s7);
+
+							g14.Add(dr1[13].ToString());
+
+						}
+						dr1.Close();
+						int sdfd = 0;
+
+						foreach (int ss_1 in g17)
+						{
+							try
+							{
+								g4.Insert(ss_1, g18[sdfd]);
+								g5.Insert(ss_1, g19[sdfd]);
+								g6.Insert(ss_1, "1/1");
+								g7.Insert(ss_1, "");
+								g8.Insert(ss_1, "◈" + g18[sdfd]);
+							}
+							catch
+							{
+								MessageBox.Show("1학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
+							}
+							sdfd++;
+						}
+
+						int abc;
+						abc = g4.Count - g2.Count;
+						if (abc > 0)
+						{
+							g4.RemoveRange(g2.Count, abc);
+						}
+
+
+						sdfd = 1;
+						string szz1= "レ";
+						
+						for (int h = g9.Count - 1; h >= 0; h--)
+						{
+							if (szz1 != "レ")
+							{
+								if (g9[h] == szz1)
+								{
+									g15.Add(@"0");
+									sdfd++;
+								}
+								else
+								{
+									g15.Add(sdfd.ToString());
+									sdfd = 1;
+									szz1 = g9[h];
+								}
+							}
+							else
+							{
+								szz1 = g9[h];
+							}
+						}
+
+						if (szz1 != "レ")
+						{
+							g15.Add(sdfd.ToString());
+						}
+
+						g15.Reverse();
+
+
+						sdfd = 1;
+						szz1 = "レ";
+						for (int h = g10.Count - 1; h >= 0; h--)
+						{
+							if (szz1 != "レ")
+							{
+								if (g10[h] == szz1)
+								{
+									g16.Add(@"0");
+									sdfd++;
+								}
+								else
+								{
+									g16.Add(sdfd.ToString());
+									sdfd = 1;
+									szz1 = g10[h];
+								}
+							}
+							else
+							{
+								szz1 = g10[h];
+							}
+						}
+
+						if (szz1 != "レ")
+						{
+							g16.Add(sdfd.ToString());
+						}
+
+						g16.Reverse();
+
+						if (abc < 0)
+						{
+							abc = -1 * abc;
+
+							for (int j = 0; j < abc; j++)
+							{
+								g15.Add("1");
+								g16.Add("1");
+								g4.Add("학기말 총정리");
+								g5.Add("한 학기 동안 배운 내용 총정리하기");
+								g6.Add("1/1");
+								g7.Add("");
+								g8.Add("");
+
+								g10.Add("");
+								g9.Add("");
+
+								g12.Add("");
+								g11.Add("");
+
+								g13.Add("");
+								g14.Add("");
+							}
+
+						}
+
+						int lo = 1;
+
+						for (int i2 = 1; i2 < 50; i2++)
+						{
+							if (i2 * 38 > g2.Count)
+							{
+								lo = i2;
+								break;
+							}
+						}
+						int kofix = 68742;
+						int loll;
+
+						loll = (g2.Count + 1) / lo;
+						int gffe = 0;
+
+						if (lo > 1 && ((g2.Count + 1) % lo) > 0)
+						{
+							gffe = 1;
+						}
+
+						int rowheight = kofix / (loll + 1 + gffe);
+
+						if (rowheight > 4000)
+						{
+							rowheight = 4000;
+						}
+						string sdfdf;
+
+						sdfdf = rowheight.ToString();
+
+						if (hakgi != 2)
+						{
+							if (i != 0)
+							{
+								if (ischang)
+								{
+									sb.Append(page_break_str);
+								}
+							}
+
+							ischang = true;
+
+							sb111.Append(tablehead);
+
+							sb111.Replace("レ높", sdfdf);
+							
+							sb111.Replace("レ교과지도계획", "주제 통합 교육과정 연간지도계획");
+							sb111.Replace("レ학년", as_year + "학년도 1학기");
+							sb111.Replace("レ학교", user_school[0] + " " + user_school[1]);
+
+							if (subj_full == "창체")
+							{
+								sb111.Replace("단 원 명", "학습 주제");
+								sb111.Replace("학 습 주 제", "활동 내용");	
+							}
+
+							sb111.Replace("쪽수", "과목");						
+
+							if (bigoj == bigo_joung.b_chasi)
+							{
+								sb111.Replace("비 고", "차시");
+
+							}
+							else if (bigoj == bigo_joung.b_mmdd)
+							{
+								sb111.Replace("비 고", "날짜");
+							}
+							else if (bigoj == bigo_joung.b_sigi)
+							{
+								sb111.Replace("비 고", "시기");
+							}
+							else if (bigoj == bigo_joung.b_page)
+							{
+								sb111.Replace("비 고", "쪽수");
+							}
+							else if (bigoj == bigo_joung.b_jujaea)
+							{
+								sb111.Replace("비 고", "주제어");
+							}
+							
+							sb.Append(sb111);
+							sb111.Remove(0, sb111.Length);
+							
+							int rowcount = 2;
+							for (int j = 0; j < g2.Count; j++ )
+							{
+								rowcount++;
+								if ( j != 0)
+								{
+									sb111.Append(cell2);
+								}
+								else
+								{
+									sb111.Append(cell1);
+								}
+
+								if (g15[j] == "0")
+								{
+									sb111.Replace(cellweek, "");
+								}
+								else 
+								{
+									sb111.Replace("レ로스팬주", g15[j]);	
+								}
+
+								if (g16[j] == "0")
+								{
+									sb111.Replace(celldan, "");
+								}
+								else 
+								{
+									sb111.Replace("レ로스팬단", g16[j]);	
+								}
+
+								sb111.Replace("レ로스팬단", "1");
+								sb111.Replace("レ로스팬주", "1");
+
+								sb111.Replace("レ주1", g_siilsu.get_text(g9[j]));
+								sb111.Replace("レ날", g_siilsu.get_text(g10[j]));
+								sb111.Replace("レ요", g11[j]);
+								sb111.Replace("レ학", g_siilsu.get_text(g5[j]));
+
+
+								if (bigoj == bigo_joung.b_sigi)
+								{
+									sb111.Replace("レ템", g_siilsu.get_text(g12[j]));
+
+								}
+								else if (bigoj == bigo_joung.b_chasi)
+								{
+									sb111.Replace("レ템", g_siilsu.get_text(g6[j]));
+								}
+								else if (bigoj == bigo_joung.b_mmdd)
+								{
+									sb111.Replace("レ템", g_siilsu.get_text(g13[j]));
+								}
+								else if (bigoj == bigo_joung.b_page)
+								{
+									sb111.Replace("レ템", g_siilsu.get_text(g7[j]));
+								}
+								else if (bigoj == bigo_joung.b_jujaea)
+								{
+									sb111.Replace("レ템", g_siilsu.get_text(g14[j]));
+								}
+								else
+								{
+									sb111.Replace("レ템", g_siilsu.get_text(g8[j]));	
+								}
+
+
+								sb111.Replace("レ높", sdfdf);
+								sb111.Replace("レ로에", rowcount.ToString());
+								sb.Append(sb111);
+								sb111.Remove(0, sb111.Length);
+							}
+							
+
+							List<string> so_ary1 = new List<string>(12);
+							List<int> so_count_ary1 = new List<int>(12);
+							
+							string ss3 = @"▶";
+							
+							foreach(string s121 in g11)
+							{
+								string s13 = g_siilsu.fix_subjsave(s121);
+								if (so_ary1.Contains(s13))
+								{
+									so_count_ary1[so_ary1.IndexOf(s13)] += 1;
+								}
+								else
+								{
+									so_ary1.Add(s13);
+									so_count_ary1.Add(1);
+								}
+							}
+
+							for (int s1_2 = 0; s1_2 < so_ary1.Count; s1_2++)
+							{
+								ss3 += @"" + so_ary1[s1_2].ToString() + @"(" + so_count_ary1[s1_2].ToString() + @"), ";
+							}
+
+							ss3 = ss3.Trim();
+							ss3 = ss3.TrimEnd(new char[1] { ',' });
+
+							
+							rowcount++;
+							sb111.Append(cell3);
+
+							all_week = g2.Count;
+							
+							sb111.Replace("レ템", "▶ 1학기 총 시수: " + all_week.ToString() + "시간   " + ss3);
+
+							sb111.Replace("レ높", sdfdf);
+							sb111.Replace("レ로에", rowcount.ToString());
+							sb.Append(sb111);
+							sb111.Remove(0, sb111.Length);
+							
+							int kzclead = rowcount + 1;
+							sb.Replace("レ로카운트", kzclead.ToString());
+							sb.Replace("レ엔드로", rowcount.ToString());
+						}
+					}
+
+					if (hakgi == 2)
+					{
+						all_week = g2.Count;
+					}
+					else if (hakgi == 1)
+					{
+						continue;
+					}
+
+					g1.Clear();
+					g2.Clear();
+					g3.Clear();
+					g4.Clear();
+					g5.Clear();
+					g6.Clear();
+					g7.Clear();
+					g8.Clear();
+
+					g9.Clear();
+					g10.Clear();
+					g11.Clear();
+					g12.Clear();
+					g13.Clear();
+					g14.Clear();
+					g15.Clear();
+					g16.Clear();
+					g17.Clear();
+					g18.Clear();
+					g19.Clear();
+					g20.Clear();
+
+					int year_table_loop_count = 0;
+					s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj = '" + s3 + @"' and ailsu in ( '1', '4', '5') order by ano";
+					if (s3 == "국")
+					{
+						s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj in ('국', '듣', '읽', '쓰') and ailsu in ( '1', '4', '5') order by ano";
+					}
+					else if (s3 == "창")
+					{
+						s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj in (" + s2 + @") and ailsu in ( '1', '4', '5') order by ano";
+					}
+					OleDbCommand year_table_cmd2 = new OleDbCommand(s1, year_table_db_conn);
+					dr1 = year_table_cmd2.ExecuteReader();
+					while (dr1.Read())
+					{
+						g1.Add(dr1[0].ToString());
+						g2.Add(dr1[1].ToString());
+						g3.Add(dr1[2].ToString());
+						year_table_loop_count++;
+					}
+					dr1.Close();
+
+					if (g2.Count != 0)
+					{
+						s1 = "Select sdan, ssub, scs, sct, sgs, stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, sp_t From " + s3 + " order by sgno";
+	                    OleDbCommand recheck1_file_cmd2 = new OleDbCommand(s1, recheck1_file_conn2);
+
+						dr1 = recheck1_file_cmd2.ExecuteReader();
+						while (dr1.Read())
+						{
+							if (dr1[1].ToString() != "")
+							{
+								g5.Add(dr1[1].ToString());
+							}
+							else
+							{
+								g5.Add("-담임 재량-");
+							}
+
+							g6.Add(dr1[2].ToString() + "/" + dr1[3].ToString());
+
+							g8.Add(dr1[5].ToString());
+
+							g4.Add(dr1[0].ToString());
+
+							if (ischangche(dr1[6].ToString()))
+							{
+								g7.Add("");
+
+							}
+							else
+							{
+								g7.Add(dr1[4].ToString());
+							}
+
+							string ss11 = smhamsu.Class1.convert_tolongname(dr1[6].ToString());
+							g11.Add(ss11);
+							g12.Add(dr1[12].ToString());
+							g9.Add(dr1[11].ToString());
+
+							g10.Add(dr1[7].ToString());
+
+							string s7 = dr1[8].ToString() + "(" + dr1[9].ToString() + ")-" + dr1[10].ToString();
+
+							g13.Add(s7);
+
+							g14.Add(dr1[13].ToString());
+						}
+
+						dr1.Close();
+
+						int sdfd = 0;
+
+						foreach (int ss_1 in g17)
+						{
+							try
+							{
+								g4.Insert(ss_1, g18[sdfd]);
+								g5.Insert(ss_1, g19[sdfd]);
+								g6.Insert(ss_1, "1/1");
+								g7.Insert(ss_1, "");
+								g8.Insert(ss_1, "◈" + g18[sdfd]);
+							}
+							catch
+							{
+								MessageBox.Show("2학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
+							}
+
+							sdfd++;
+
+
+						}
+
+						int abc;
+						abc = g4.Count - g2.Count;
+						if (abc > 0)
+						{
+							g4.RemoveRange(g2.Count, abc);
+						}
+
+
+
+						sdfd = 1;
+						string szz1 = "レ";
+						
+						for (int h = g9.Count - 1; h >= 0; h--)
+						{
+							if (szz1 != "レ")
+							{
+								if (g9[h] == szz1)
+								{
+									g15.Add(@"0");
+									sdfd++;
+								}
+								else
+								{
+									g15.Add(sdfd.ToString());
+									sdfd = 1;
+									szz1 = g9[h];
+								}
+							}
+							else
+							{
+								szz1 = g9[h];
+							}
+						}
+
+						if (szz1 != "レ")
+						{
+							g15.Add(sdfd.ToString());
+						}
+
+						g15.Reverse();
+
+						sdfd = 1;
+						szz1 = "レ";
+						for (int h = g10.Count - 1; h >= 0; h--)
+						{
+							if (szz1 != "レ")
+							{
+								if (g10[h] == szz1)
+								{
+									g16.Add(@"0");
+									sdfd++;
+								}
+								else
+								{
+									g16.Add(sdfd.ToString());
+									sdfd = 1;
+									szz1 = g10[h];
+								}
+							}
+							else
+							{
+								szz1 = g10[h];
+							}
+						}
+
+						if (szz1 != "レ")
+						{
+							g16.Add(sdfd.ToString());
+						}
+
+						g16.Reverse();
+						
+						if (abc < 0)
+						{
+							abc = -1 * abc;
+
+							for (int j = 0; j < abc; j++)
+							{
+								g15.Add("1");
+								g16.Add("1");
+								g4.Add("학기말 총정리");
+								g5.Add("한 학기 동안 배운 내용 총정리하기");
+								g6.Add("1/1");
+								g7.Add("");
+								g8.Add("");
+
+								g10.Add("");
+								g9.Add("");
+
+								g12.Add("");
+								g11.Add("");
+
+								g13.Add("");
+								g14.Add("");
+							}
+
+
+						}
+
+						int lo = 1;
+
+						for (int i2 = 1; i2 < 50; i2++)
+						{
+							if (i2 * 38 > g2.Count)
+							{
+								lo = i2;
+								break;
+							}
+						}
+						int kofix = 68742;
+						int loll;
+
+						loll = (g2.Count + 1) / lo;
+						int gffe = 0;
+
+						if (lo > 1 && ((g2.Count + 1) % lo) > 0)
+						{
+							gffe = 1;
+						}
+
+						int rowheight = kofix / (loll + 1 + gffe);
+
+						if (rowheight > 4000)
+						{
+							rowheight = 4000;
+						}
+						string sdfdf;
+
+						sdfdf = rowheight.ToString();
+
+						if ((hakgi == 0 || hakgi == 1) || (i != 0))
+						{
+							
+							if (ischang)
+							{
+								sb.Append(page_break_str);
+							}
+						}
+						
+						ischang = true;
+
+						sb111.Append(tablehead);
+						sb111.Replace("レ교과지도계획", "주제 통합 교육과정 연간지도계획");
+						sb111.Replace("レ학년", as_year + "학년도 2학기");
+						sb111.Replace("レ학교", user_school[0] + " " + user_school[1]);
+						
+						
+						sb111.Replace("レ높", sdfdf);
+
+						
+						if (subj_full == "창체")
+						{
+							sb111.Replace("단 원 명", "학습 주제");
+							sb111.Replace("학 습 주 제", "활동 내용");	
+						}
+
+						sb111.Replace("쪽수", "과목");						
+
+						if (bigoj == bigo_joung.b_chasi)
+						{
+							sb111.Replace("비 고", "차시");
+
+						}
+						else if (bigoj == bigo_joung.b_mmdd)
+						{
+							sb111.Replace("비 고", "날짜");
+						}
+						else if (bigoj == bigo_joung.b_sigi)
+						{
+							sb111.Replace("비 고", "시기");
+						}
+						else if (bigoj == bigo_joung.b_page)
+						{
+							sb111.Replace("비 고", "쪽수");
+						}
+						else if (bigoj == bigo_joung.b_jujaea)
+						{
+							sb111.Replace("비 고", "주제어");
+						}
+						
+						sb.Append(sb111);
+						sb111.Remove(0, sb111.Length);
+
+						int rowcount = 2;
+
+						for (int j = 0; j < g2.Count; j++)
+						{
+							rowcount++;
+
+							if (j != 0)
+							{
+								sb111.Append(cell2);
+							}
+							else
+							{
+                                sb111.Append(cell1);
+							}
+
+							if (g15[j] == "0")
+							{
+								sb111.Replace(cellweek, "");
+							}
+							else
+							{
+								sb111.Replace("レ로스팬주", g15[j]);
+							}
+
+							if (g16[j] == "0")
+							{
+								sb111.Replace(celldan, "");
+							}
+							else
+							{
+								sb111.Replace("レ로스팬단", g16[j]);
+							}
+
+							sb111.Replace("レ로스팬단", "1");
+							sb111.Replace("レ로스팬주", "1");
+
+							if (stw_exist)
+							{
+								if (!bang_mode)
+								{
+									int test_int = int.Parse(g1[j]);
+                                }
+								else
+								{
+									int test_int = int.Parse(g1[j]);
+								}
+							}
+
+							sb111.Replace("レ주1", g_siilsu.get_text(g9[j]));
+							sb111.Replace("レ날", g_siilsu.get_text(g10[j]));
+
+							sb111.Replace("レ요", g11[j]);
+							sb111.Replace("レ학", g_siilsu.get_text(g5[j]));
+
+							if (bigoj == bigo_joung.b_sigi)
+							{
+								sb111.Replace("レ템", g_siilsu.get_text(g12[j]));
+
+							}
+							else if (bigoj == bigo_joung.b_chasi)
+							{
+								sb111.Replace("レ템", g_siilsu.get_text(g6[j]));
+							}
+							else if (bigoj == bigo_joung.b_mmdd)
+							{
+								sb111.Replace("レ템", g_siilsu.get_text(g13[j]));
+							}
+							else if (bigoj == bigo_joung.b_page)
+							{
+								sb111.Replace("レ템", g_siilsu.get_text(g7[j]));
+							}
+							else if (bigoj == bigo_joung.b_jujaea)
+							{
+								sb111.Replace("レ템", g_siilsu.get_text(g14[j]));
+							}
+							else
+							{
+								sb111.Replace("レ템", g_siilsu.get_text(g8[j]));
+							}
+
+
+							sb111.Replace("レ높", sdfdf);
+							sb111.Replace("レ로에", rowcount.ToString());
+							sb.Append(sb111);
+							sb111.Remove(0, sb111.Length);
+						}
+
+						List<string> so_ary1 = new List<string>(12);
+						List<int> so_count_ary1 = new List<int>(12);
+						
+						string ss3 = @"▶";
+						
+						foreach(string s121 in g11)
+						{
+							string s13 = g_siilsu.fix_subjsave(s121);
+
+							if (so_ary1.Contains(s13))
+							{
+								so_count_ary1[so_ary1.IndexOf(s13)] += 1;
+							}
+							else
+							{
+								so_ary1.Add(s13);
+								so_count_ary1.Add(1);
+							}
+						}
+
+						for (int s1_2 = 0; s1_2 < so_ary1.Count; s1_2++)
+						{
+							ss3 += @"" + so_ary1[s1_2].ToString() + @"(" + so_count_ary1[s1_2].ToString() + @"), ";
+						}
+
+						ss3 = ss3.Trim();
+						ss3 = ss3.TrimEnd(new char[1] { ',' });
+
+						rowcount++;
+						sb111.Append(cell3);
+						sb111.Replace("レ템", "▶ 2학기 총 시수: " + g2.Count + "시간   " + ss3);
+						
+						sb111.Replace("レ높", sdfdf);
+						sb111.Replace("レ로에", rowcount.ToString());
+						sb.Append(sb111);
+						sb111.Remove(0, sb111.Length);
+						
+						int kzclead = rowcount + 1;
+						sb.Replace("レ로카운트", kzclead.ToString());
+						sb.Replace("レ엔드로", rowcount.ToString());
+					}
+				}
+
+				year_table_db_conn.Close();
+				recheck1_file_conn1.Close();
+				recheck1_file_conn2.Close();
+
+				sb.Append(g_siilsu.get_fromfile(file1 + "5tail"));
+
+				string path11 = "주제통합_연간지도계획";
+				StreamWriter sw335 = new StreamWriter(@".\hwp\" + path11 + @".hwp" );
+				sw335.Write(sb);
+				sw335.Close();
+
+				System.Diagnostics.Process.Start(@".\hwp\" + path11 + @".hwp");
+			}
+		}
+    }
+}
