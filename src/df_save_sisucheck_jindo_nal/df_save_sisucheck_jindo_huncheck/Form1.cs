@@ -6,9 +6,7 @@ using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using System.Text;
-using hwpctrl;
 using inicls;
-using sm.hamsu;
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {

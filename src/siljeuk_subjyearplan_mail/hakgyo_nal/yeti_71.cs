@@ -2,11 +2,11 @@ using System;
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {
-    public class Form1 : System.Windows.Forms.Form
+    public partial class Form1 : System.Windows.Forms.Form
     {
-        private string ConStr;
-        private string ConStrsj1;
-        private string ConStrsj2;
+        private string ConStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\year_table.mdb";
+        private string ConStrsj1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
+        private string ConStrsj2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
 
         public void save_tonghap(int hakgi)
         {
