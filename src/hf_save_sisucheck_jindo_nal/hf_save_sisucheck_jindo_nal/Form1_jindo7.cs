@@ -120,7 +120,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
 
       sb3save.Append(frm1.get_fromfile(s2path + "1pre"));
 
-      string[] arr_ = IniControl.getIni(@".\printhml.ini", "gyangsic", "gfont").Split('ㄱ');
+      string[] arr_ = IniControl.getIni(@".\printhml.ini", "gyangsic", "gfont").Split('ロ');
       if (1 == 1) {
         sb3save.Replace("ㄲ폰트1", arr_[4]);
         sb3save.Replace("ㄲ폰트2", arr_[0]);

@@ -130,7 +130,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 			int jujainum = 0;
 
 			head_all.Append(g_siilsu_get.get_fromfile(prt_db_path + "1pre"));
-			string[] fff = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('□');
+			string[] fff = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
 			head_all.Replace("□폰트1", fff[4]);
 			head_all.Replace("□폰트2", fff[0]);
 			head_all.Replace("□폰트3", fff[3]);
@@ -229,10 +229,10 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						if (sir_w_chasi != "")
 						{
 							string sir_wchasi = "";
-							string[] kar1 = sir_w_chasi.Split('ㅋ');
+							string[] kar1 = sir_w_chasi.Split('コ');
 							foreach (string ii1 in kar1)
 							{
-								string[] kar2 = ii1.Split('ㄹ');
+								string[] kar2 = ii1.Split('レ');
 								if (kar2.Length >= 3)
 								{
 									sir_wchasi = sir_wchasi + "(" + kar2[0] + ") " + kar2[1] + " ☞ " + kar2[2] + "\r\n";
@@ -242,7 +242,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						}
 						else
 						{
-							y_sshh.Add(reader[16].ToString().Split('ㄹ')[0] + " ☞ " + reader[13].ToString());
+							y_sshh.Add(reader[16].ToString().Split('レ')[0] + " ☞ " + reader[13].ToString());
 						}
 					}
 					reader.Close();
@@ -288,7 +288,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						n_year_count = -1 * n_year_count;
 						for (int empty = 0; empty < n_year_count; empty++)
 						{
-							y_extra.Add("1");
+							y_rowspan.Add("1");
 							y_what.Add("학기말 총정리");
 							y_where.Add("한 학기 동안 배운 내용 총정리하기");
 							y_yes.Add("1/1");
@@ -547,7 +547,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						y_mmdd.Add(post_mmdd);
 						y_spt.Add(reader[16].ToString());
 
-						string[] sir_w_chasi = reader[15].ToString().Split('ㄹ');
+						string[] sir_w_chasi = reader[15].ToString().Split('レ');
 						if (sir_w_chasi.Length > 2)
 						{
 							string gre = "(" + sir_w_chasi[0] + ") " + sir_w_chasi[1] + "\r\n" + "(" + reader[6].ToString() + ") " + reader[13].ToString();
@@ -601,7 +601,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						n_year_count = -1 * n_year_count;
 						for (int empty = 0; empty < n_year_count; empty++)
 						{
-							y_extra.Add("1");
+							y_rowspan.Add("1");
 							y_what.Add("학기말 총정리");
 							y_where.Add("한 학기 동안 배운 내용 총정리하기");
 							y_yes.Add("1/1");

@@ -437,7 +437,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             conn2.Close();
             conn3.Close();
             hm1.Dispose();
-            System.Diagnostics.Process.Start("sjj2.hwp");
+            System.Diagnostics.Process.Start(hakgi == 1 ? "sjj1.hwp" : "sjj2.hwp");
             
         }
 
