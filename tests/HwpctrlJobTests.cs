@@ -23,6 +23,8 @@ namespace tests
 
             using (dravalio.schoolmaster.hf_save_subjyearplan.Form1 form = new dravalio.schoolmaster.hf_save_subjyearplan.Form1())
             {
+                form.save_sisucheck_lorraria_nal_hml_selectedsubj_f_hwpctrl(new List<string> { "국어" }, 1, null);
+                Assert.False(File.Exists("sjj2.hwp"));
                 form.save_sisucheck_lorraria_nal_hml_selectedsubj_f_hwpctrl(new List<string> { "국어" }, 0, null);
             }
 
