@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using Xunit;
+using example;
 
 namespace tests
 {
@@ -10,15 +11,15 @@ namespace tests
         public void lorraria_job_writes_both_semesters_with_the_event_day_in_place()
         {
             Workdir.Make();
-            Workdir.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 6, 20);"
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 6, 20);"
                 + "INSERT INTO year_table VALUES (1, '1', '3.2', '월', '1', '국'), (2, '1', '3.3', '화', '1', '국'),"
                 + " (3, '1', '3.4', '수', '4', '국'), (4, '1', '3.5', '목', '1', '읽'), (5, '1', '3.6', '금', '1', '수'),"
                 + " (6, '20', '8.24', '월', '1', '국'), (7, '20', '8.25', '화', '3', '국');");
-            Workdir.Exec("bin/sj1.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES"
+            Databases.Exec("bin/sj1.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES"
                 + " (1, '1. 시의 세계', '시를 낭송하기', '1', '3', '12~15', '시 낭송'),"
                 + " (2, '1. 시의 세계', '', '2', '3', '16~19', ''), (3, '1. 시의 세계', '시 바꿔 쓰기', '3', '3', '20~23', '');"
                 + "INSERT INTO 행 VALUES (1, '현장체험학습', '박물관 견학', '국');");
-            Workdir.Exec("bin/sj2.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES"
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES"
                 + " (1, '5. 글쓰기', '겪은 일 쓰기', '1', '2', '80~83', '');");
 
             using (dravalio.schoolmaster.hf_save_subjyearplan.Form1 form = new dravalio.schoolmaster.hf_save_subjyearplan.Form1())
@@ -43,7 +44,7 @@ namespace tests
         public void conv_bangsisu_skips_a_week_without_school_days()
         {
             Workdir.Make();
-            Workdir.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
                 + "INSERT INTO year_table VALUES (1, '1', '3.2', '월', '1', '국'), (2, '2', '3.9', '월', '3', ''),"
                 + " (3, '3', '3.16', '월', '5', '수'), (4, '3', '3.17', '화', '1', '국'),"
                 + " (5, '20', '8.24', '월', '3', ''), (6, '21', '8.31', '월', '4', '국');");

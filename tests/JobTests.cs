@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using dravalio.schoolmaster.hf_save_subjyearplan;
 using Xunit;
+using example;
 
 namespace tests
 {
@@ -159,13 +160,13 @@ namespace tests
         public void changche_writes_the_chosen_activities()
         {
             Workdir.Make();
-            Workdir.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
                 + "INSERT INTO year_table VALUES (1, '1', '3.2', '월', '1', '자'), (2, '1', '3.3', '화', '1', '동'),"
                 + " (3, '2', '3.9', '월', '1', '자'), (4, '2', '3.10', '화', '4', '봉'), (5, '20', '8.24', '월', '1', '자'), (6, '21', '8.31', '월', '1', '진');");
-            Workdir.Exec("bin/sj1.mdb", "INSERT INTO 창 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES"
+            Databases.Exec("bin/sj1.mdb", "INSERT INTO 창 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES"
                 + " (1, '입학 적응', '학교 둘러보기', '1', '2', '자율활동', '교실'), (2, '동아리 만들기', '동아리 정하기', '1', '1', '동아리활동', ''),"
                 + " (3, '입학 적응', '친구 사귀기', '2', '2', '자율활동', '');");
-            Workdir.Exec("bin/sj2.mdb", "INSERT INTO 창 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES (2, '입학 적응', '2학기 다짐', '1', '1', '자율활동', '');");
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 창 (sno, sdan, ssub, scs, sct, sgs, stjun) VALUES (2, '입학 적응', '2학기 다짐', '1', '1', '자율활동', '');");
 
             using (Form1 form = new Form1()) form.save_changeche_jujae_f(0, false, "입학 적응", false);
 
@@ -179,13 +180,13 @@ namespace tests
         public void tonghap_puts_the_event_day_in_place()
         {
             Workdir.Make();
-            Workdir.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
                 + "INSERT INTO year_table VALUES (1, '1', '3.2', '월', '1', '바'), (2, '1', '3.3', '화', '4', '슬'),"
                 + " (3, '2', '3.9', '월', '1', '즐'), (4, '2', '3.10', '화', '3', '즐'), (5, '20', '8.24', '월', '1', '통');");
-            Workdir.Exec("bin/sj1.mdb", "INSERT INTO 통 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES"
+            Databases.Exec("bin/sj1.mdb", "INSERT INTO 통 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES"
                 + " (1, '1. 학교에 가면', '학교 둘러보기', '1', '2', '6~7', '학교', '바'), (2, '1. 학교에 가면', '', '2', '2', '8~9', '', '즐');"
                 + "INSERT INTO 행 VALUES (1, '입학식', '입학식 날', '슬');");
-            Workdir.Exec("bin/sj2.mdb", "INSERT INTO 통 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES (1, '5. 가을', '가을 길', '1', '1', '50~51', '', '슬');");
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 통 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES (1, '5. 가을', '가을 길', '1', '1', '50~51', '', '슬');");
 
             using (Form1 form = new Form1()) form.save_tonghap(0);
 
@@ -201,14 +202,14 @@ namespace tests
         public void jindo_week_writes_the_period_of_each_week()
         {
             Workdir.Make();
-            Workdir.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
                 + "INSERT INTO year_table VALUES (1, '1', '3.2', '월', '1', '국'), (2, '1', '3.3', '화', '4', '읽'),"
                 + " (3, '2', '3.9', '월', '1', '국'), (4, '2', '3.10', '화', '1', '수'), (5, '20', '8.24', '월', '1', '국');");
-            Workdir.Exec("bin/sj1.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES"
+            Databases.Exec("bin/sj1.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES"
                 + " (1, '1. 시의 세계', '시 낭송하기', '1', '2', '12~15', '낭송', '읽기'), (2, '1. 시의 세계', '비유 찾기', '2', '2', '16~19', '', '읽기');"
                 + "INSERT INTO 행 VALUES (1, '독서의 날', '', '국');");
-            Workdir.Exec("bin/sj2.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES (1, '5. 글쓰기', '겪은 일 쓰기', '1', '1', '80~83', '', '쓰기');");
-            Workdir.Exec("sm_md.mdb", "INSERT INTO ypone VALUES (1, '3.2~3.6'), (2, '3.9~3.13'); INSERT INTO yptwo VALUES (20, '8.24~8.28');");
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 국 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES (1, '5. 글쓰기', '겪은 일 쓰기', '1', '1', '80~83', '', '쓰기');");
+            Databases.Exec("sm_md.mdb", "INSERT INTO ypone VALUES (1, '3.2~3.6'), (2, '3.9~3.13'); INSERT INTO yptwo VALUES (20, '8.24~8.28');");
 
             using (Form1 form = new Form1()) form.save_sisucheck_jindo_week_hml_selectedsubj_f(new List<string> { "국어" }, 0, null);
 

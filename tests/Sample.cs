@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
+using example;
 
 namespace tests
 {
@@ -11,17 +12,17 @@ namespace tests
         // second (week 20), the first two under one topic; the project (tong) of each semester.
         public static void Jujae()
         {
-            Workdir.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO time_table VALUES ('2', 5, 20);"
                 + "INSERT INTO year_table VALUES (1, '1', '3.2', '월', '1', '주'), (2, '1', '3.3', '화', '1', '주'),"
                 + " (3, '2', '3.9', '월', '1', '주'), (4, '2', '3.10', '화', '1', '국'),"
                 + " (5, '20', '8.24', '월', '1', '주'), (6, '20', '8.25', '화', '1', '주'), (7, '21', '8.31', '월', '1', '주');");
-            Workdir.Exec("bin/sj1.mdb", "INSERT INTO 주 VALUES"
+            Databases.Exec("bin/sj1.mdb", "INSERT INTO 주 VALUES"
                 + " (1, 1, '1. 봄 동산', '봄 꽃 관찰하기', '1', '3', '10~11', '관찰 기록', '슬', '봄 꽃', '3.2', '월', '1', '봄', '3월 1주', '꽃 이름 알기', '1', '(1~3)', '국レ2국01-01レ소리 내어 읽기コ슬レ2슬01-02レ봄 꽃 관찰', '', '꽃'),"
                 + " (2, 1, '1. 봄 동산', '봄 노래 부르기', '2', '3', '12~13', '', '즐', '봄 꽃', '3.3', '화', '2', '봄', '3월 1주', '노래 익히기', '1', '(2~3)', '', '2즐01-01レ노래', '노래'),"
                 + " (3, 1, '2. 봄 나들이', '', '3', '3', '14~15', '', '바', '봄 나들이', '3.9', '월', '1', '봄', '3월 2주', '약속 정하기', '2', '(3~3)', '', '', '약속');"
                 + "INSERT INTO tong VALUES (1, '봄을 느끼며 함께 하는 프로젝트', '봄');"
                 + "INSERT INTO tongnae VALUES (1, 1, '3.2'), (1, 3, '3.9');");
-            Workdir.Exec("bin/sj2.mdb", "INSERT INTO 주 VALUES"
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 주 VALUES"
                 + " (1, 2, '5. 가을 숲', '낙엽 모으기', '1', '2', '40~41', '', '슬', '가을 숲', '8.24', '월', '1', '가을', '8월 4주', '낙엽 관찰', '20', '(1~2)', '', '', '낙엽'),"
                 + " (2, 2, '5. 가을 숲', '가을 노래', '2', '2', '42~43', '', '즐', '가을 숲', '8.25', '화', '2', '가을', '8월 4주', '노래', '20', '(2~2)', '', '', '노래');"
                 + "INSERT INTO tong VALUES (2, '가을 프로젝트', '가을');");
