@@ -31,7 +31,7 @@ namespace System.Data.OleDb
         {
             if (path == null || !File.Exists(path))
             {
-                throw new InvalidOperationException("Could not find file '" + Path.GetFullPath(path ?? "") + "'.");
+                throw new InvalidOperationException("Could not find file '" + path + "'.");
             }
             sqlite = new SqliteConnection("Data Source=" + path + ";FailIfMissing=True");
             sqlite.Open();
