@@ -72,11 +72,12 @@ namespace dravalio.schoolmaster.g_siilsu_get
         {
             switch (code)
             {
-                case "자": return "자율활동";
-                case "동": return "동아리활동";
-                case "봉": return "봉사활동";
-                case "진": return "진로활동";
-                case "안": return "안전한생활";
+                case "자":
+                case "동":
+                case "봉":
+                case "진":
+                case "안":
+                    return dravalio.schoolmaster.smhamsu.Class1.convert_tolongname(code);
             }
             return "";
         }

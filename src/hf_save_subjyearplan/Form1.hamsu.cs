@@ -26,15 +26,8 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
         private string conv_chang_young(string code)
         {
-            switch (code)
-            {
-                case "자": return "자율";
-                case "동": return "동아리";
-                case "봉": return "봉사";
-                case "진": return "진로";
-                case "안": return "안전한생활";
-            }
-            return "";
+            // 쪽수 칸의 영역 이름: sgs 에서 "활동"을 뺀 것
+            return new g_siilsu_get.Form1(1).conv_changche_yungyuk_fullname(code).Replace("활동", "");
         }
     }
 }
