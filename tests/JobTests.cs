@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using dravalio.schoolmaster.hf_save_subjyearplan;
@@ -15,6 +16,16 @@ namespace tests
         private const string Spring = "▶ 1학기 총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), 바른 생활(1)";
         private const string Autumn = "▶ 2학기 총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), (1)";
 
+        // With more lessons than days, the totals count only the lessons printed, in both semesters.
+        private static void TotalsOverrun(Action<Form1> job)
+        {
+            Sample.Overrun();
+            using (Form1 form = new Form1()) job(form);
+            List<string> texts = Sample.Texts(Jujae);
+            Sample.Row(texts, Spring);
+            Sample.Row(texts, Spring.Replace("1학기", "2학기"));
+        }
+
         [Fact]
         public void jindo_writes_both_semesters_by_date()
         {
@@ -27,6 +38,8 @@ namespace tests
             Sample.Row(texts, "1", "3.2", "월", "1. 봄 동산(1~3)", "봄 꽃 관찰하기", "1/3", "슬기로운 생활", "3월 1주");
             Sample.Row(texts, "2", "3.9", "월", "2. 봄 나들이(3~3)", "-담임 재량-", "3/3", "바른 생활", "3월 2주", Spring);
             Sample.Row(texts, "2", "8.31", "월", "학기말 총정리", "한 학기 동안 배운 내용 총정리하기", "1/1", "", "", Autumn);
+
+            TotalsOverrun(form => form.save_jujae_tonghap_jindo(0, true, bigo_joung.b_sigi));
         }
 
         [Fact]
@@ -41,6 +54,8 @@ namespace tests
             Sample.Row(texts, "봄", "봄 꽃", "슬기로운 생활", "봄 꽃 관찰하기", "10~11", "즐거운 생활", "봄 노래 부르기", "12~13");
             Sample.Row(texts, "14~15", Spring);
             Assert.DoesNotContain("2026학년도 2학기", texts);
+
+            TotalsOverrun(form => form.save_jujae_tonghap_jindo2(0, bigo_joung.b_page));
         }
 
         [Fact]
@@ -58,6 +73,8 @@ namespace tests
             Sample.Row(texts, "대주제", "소주제", "교과", "단 원", "학습 내용", "차시");
             Sample.Row(texts, "봄", "봄 꽃", "슬기로운 생활", "1. 봄 동산(1~3)", "봄 꽃 관찰하기", "1/3", "봄 꽃", "즐거운 생활", "1. 봄 동산(2~3)");
             Sample.Row(texts, "3/3", Spring);
+
+            TotalsOverrun(form => form.save_jujae_tonghap_jindo34(0, bigo_joung.b_chasi, true, true));
         }
 
         [Fact]
@@ -124,6 +141,8 @@ namespace tests
             Sample.Row(texts, "봄", "3.2(월)", "슬기로운 생활", "봄 꽃 관찰하기", "1. 봄 동산(1~3)", "1/3", "3월 1주", "3.3(화)");
             Sample.Row(texts, "3월 2주", Spring);
             Sample.Row(texts, "학기말 총정리", "1/1", "", Autumn);
+
+            TotalsOverrun(form => form.save_jujae_tonghap_jindo6(0, bigo_joung.b_sigi, true));
         }
 
         [Fact]
@@ -139,6 +158,8 @@ namespace tests
             string hml = File.ReadAllText(Jujae);
             Assert.Contains("<FONT Id=\"0\" Name=\"바탕\" Type=\"ttf\"/>", hml);
             Assert.Contains("FaceColor=\"15132390\"", hml);
+
+            TotalsOverrun(form => form.save_jujae_tonghap_jindo7(0, bigo_joung.b_sigi, true));
         }
 
         [Fact]
@@ -154,6 +175,8 @@ namespace tests
             Sample.Row(texts, "-담임 재량-", " ☞ 약속 정하기", "3/3", Spring);
             Sample.Row(texts, "가을 노래", "노래", "2/2", "", "", "", "한 학기 동안 배운 내용 총정리하기", "", "1/1", Autumn);
             Assert.Contains("<FONT Id=\"2\" Name=\"굴림\" Type=\"ttf\"/>", File.ReadAllText(Jujae));
+
+            TotalsOverrun(form => form.save_jujae_tonghap_jindo8(0, bigo_joung.b_chasi, true));
         }
 
         [Fact]

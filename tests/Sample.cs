@@ -28,6 +28,17 @@ namespace tests
                 + "INSERT INTO tong VALUES (2, '가을 프로젝트', '가을');");
         }
 
+        // Lessons past the days: a fourth in the first semester (three days) and two more in the
+        // second (three days, two lessons), under no project; the jobs print one lesson a day.
+        public static void Overrun()
+        {
+            Databases.Exec("bin/sj1.mdb", "INSERT INTO 주 VALUES"
+                + " (4, 9, '3. 여름', '물놀이', '1', '1', '16~17', '', '즐', '여름', '3.10', '화', '1', '여름', '3월 2주', '물놀이', '2', '(1~1)', '', '', '물');");
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 주 VALUES"
+                + " (3, 9, '6. 추석', '추석 알아보기', '1', '2', '44~45', '', '바', '추석', '8.31', '월', '1', '추석', '9월 1주', '명절', '21', '(1~2)', '', '', '추석'),"
+                + " (4, 9, '6. 추석', '송편 빚기', '2', '2', '46~47', '', '즐', '추석', '9.1', '화', '1', '추석', '9월 1주', '송편', '21', '(2~2)', '', '', '송편');");
+        }
+
         // Asserts that the cells stand side by side, in order, among the texts.
         public static void Row(List<string> texts, params string[] cells)
         {

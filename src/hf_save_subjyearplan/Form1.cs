@@ -234,6 +234,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     if (gsc11 > 0)
                     {
                         lst3.RemoveRange(lst4.Count, gsc11);
+                        lst12.RemoveRange(lst4.Count, gsc11);
                     }
 
 
@@ -648,6 +649,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     if (gsc11 > 0)
                     {
                         lst3.RemoveRange(lst4.Count, gsc11);
+                        lst12.RemoveRange(lst4.Count, gsc11);
                     }
 
                     tori = 1;

@@ -225,6 +225,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
 
           if (kkk1 > 0) {
             _sdan.RemoveRange(_adate.Count, kkk1);
+            subj.RemoveRange(_adate.Count, kkk1);
           }
           tot3 = 1;
           string texttemp = "ㄲ";
@@ -473,6 +474,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
 
           if (kkk1 > 0) {
             _sdan.RemoveRange(_adate.Count, kkk1);
+            subj.RemoveRange(_adate.Count, kkk1);
           }
 
 

@@ -251,6 +251,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					if (n_year_count > 0)
 					{
 						y_what.RemoveRange(year_day.Count, n_year_count);
+						y_highlvl.RemoveRange(year_day.Count, n_year_count);
 					}
 					jujainum = 1;
 					string reye = "ㄹ";
@@ -564,6 +565,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					if (n_year_count > 0)
 					{
 						y_what.RemoveRange(year_day.Count, n_year_count);
+						y_highlvl.RemoveRange(year_day.Count, n_year_count);
 					}
 					jujainum = 1;
 					string reye = "ㄹ";

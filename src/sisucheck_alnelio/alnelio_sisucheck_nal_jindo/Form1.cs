@@ -277,8 +277,12 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                                                       gyoyong_m.Count;
 
                     if (rollback_gyoyong_line_count > 0)
+                    {
                         gyoyong_t.RemoveRange(gyoyong_m.Count,
                                               rollback_gyoyong_line_count);
+                        gyoyong_big_title.RemoveRange(gyoyong_m.Count,
+                                                      rollback_gyoyong_line_count);
+                    }
 
                     //실제 검사 (주)
 
@@ -729,8 +733,12 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                                                       gyoyong_m.Count;
 
                     if (rollback_gyoyong_line_count > 0)
+                    {
                         gyoyong_t.RemoveRange(gyoyong_m.Count,
                                               rollback_gyoyong_line_count);
+                        gyoyong_big_title.RemoveRange(gyoyong_m.Count,
+                                                      rollback_gyoyong_line_count);
+                    }
 
                     //실제 검사 (주)
 

@@ -268,6 +268,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						if (abc > 0)
 						{
 							g4.RemoveRange(g2.Count, abc);
+							g11.RemoveRange(g2.Count, abc);
 						}
 
 
@@ -693,6 +694,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						if (abc > 0)
 						{
 							g4.RemoveRange(g2.Count, abc);
+							g11.RemoveRange(g2.Count, abc);
 						}
 
 

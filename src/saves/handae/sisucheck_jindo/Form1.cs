@@ -259,6 +259,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     if (count7 > 0)
                     {
                         d_subj.RemoveRange(d_times.Count, count7);
+                        d_jucp.RemoveRange(d_times.Count, count7);
                     }
 
                     xsxs2 = 1;
@@ -597,6 +598,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     if (count7 > 0)
                     {
                         d_subj.RemoveRange(d_times.Count, count7);
+                        d_jucp.RemoveRange(d_times.Count, count7);
                     }
 
                     xsxs2 = 1;
