@@ -1,8 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Windows.Forms;
+using inicls;
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {
-    public partial class Form1 : System.Windows.Forms.Form
+    public partial class Form1 : Form
     {
         private string ConStr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\year_table.mdb";
         private string ConStrsj1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
@@ -10,45 +17,45 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
         public void save_tonghap(int hakgi)
         {
-            System.Collections.Generic.List<string> vs = new System.Collections.Generic.List<string>(1);
+            List<string> vs = new List<string>(1);
             vs.Add("통합");
 
-            dravalio.schoolmaster.g_siilsu_get.Form1 g_siilsu_get_Form1 = new dravalio.schoolmaster.g_siilsu_get.Form1(1);
-            System.Collections.Generic.List<string>[] re_bangsisu = null;
+            g_siilsu_get.Form1 g_siilsu_get_Form1 = new g_siilsu_get.Form1(1);
+            List<string>[] re_bangsisu = null;
             bool is_bangsisu_saddo = false;
-            if(inicls.IniControl.getIni(".\\sett.ini", "set", "bangno") == "1")
+            if(IniControl.getIni(".\\sett.ini", "set", "bangno") == "1")
             {
                 is_bangsisu_saddo = true;
                 re_bangsisu = g_siilsu_get_Form1.conv_bangsisu();
             }
 
-            System.Collections.Generic.List<string> ds = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> ns = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> ss = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> ss1 = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> names = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> jes = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> ks = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> ys = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> toys = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> weeks = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<int> event_stop = new System.Collections.Generic.List<int>(20);
+            List<string> weeks = new List<string>(150);
+            List<string> dates = new List<string>(150);
+            List<string> topics = new List<string>(150);
+            List<string> units = new List<string>(150);
+            List<string> week_spans = new List<string>(150);
+            List<string> chasis = new List<string>(150);
+            List<string> pages = new List<string>(150);
+            List<string> bigos = new List<string>(150);
+            List<string> unit_spans = new List<string>(150);
+            List<string> days = new List<string>(150);
+            List<int> event_stop = new List<int>(20);
 
-            System.Collections.Generic.List<string> event_node = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> event_name = new System.Collections.Generic.List<string>(150);
-            System.Collections.Generic.List<string> event_subj = new System.Collections.Generic.List<string>(40);
+            List<string> event_node = new List<string>(150);
+            List<string> event_name = new List<string>(150);
+            List<string> event_subj = new List<string>(40);
 
-            string year_24 = inicls.IniControl.getIni(".\\usd.ini", "login", "ayear");
+            string year_24 = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
-            System.Data.OleDb.OleDbConnection conn = new System.Data.OleDb.OleDbConnection(ConStr);
+            OleDbConnection conn = new OleDbConnection(ConStr);
             conn.Open();
-            System.Data.OleDb.OleDbConnection connsj1 = new System.Data.OleDb.OleDbConnection(ConStrsj1);
+            OleDbConnection connsj1 = new OleDbConnection(ConStrsj1);
             connsj1.Open();
-            System.Data.OleDb.OleDbConnection connsj2 = new System.Data.OleDb.OleDbConnection(ConStrsj2);
+            OleDbConnection connsj2 = new OleDbConnection(ConStrsj2);
             connsj2.Open();
 
-            System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("Select st2, stw From time_table where u1 = '2'", conn);
-            System.Data.OleDb.OleDbDataReader dr = cmd.ExecuteReader();
+            OleDbCommand cmd = new OleDbCommand("Select st2, stw From time_table where u1 = '2'", conn);
+            OleDbDataReader dr = cmd.ExecuteReader();
             dr.Read();
             int st2 = int.Parse(dr[0].ToString());
             int stw = int.Parse(dr[1].ToString());
@@ -62,16 +69,16 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             for(int i=0; i<subjs.Length; i++)
             {
-                System.Data.OleDb.OleDbCommand cmd1 = new System.Data.OleDb.OleDbCommand("Select count(asubj) From year_table Where (ano < " + st2.ToString() + ") and (asubj = '" + subjs[i] + "') and (ailsu in ('1', '5', '4'))", conn);
+                OleDbCommand cmd1 = new OleDbCommand("Select count(asubj) From year_table Where (ano < " + st2.ToString() + ") and (asubj = '" + subjs[i] + "') and (ailsu in ('1', '5', '4'))", conn);
                 one_jusu[i] = (int)cmd1.ExecuteScalar();
-                cmd1 = new System.Data.OleDb.OleDbCommand("Select count(asubj) From year_table Where (ano >= " + st2.ToString() + ") and (asubj = '" + subjs[i] + "') and (ailsu in ('1', '5', '4'))", conn);
+                cmd1 = new OleDbCommand("Select count(asubj) From year_table Where (ano >= " + st2.ToString() + ") and (asubj = '" + subjs[i] + "') and (ailsu in ('1', '5', '4'))", conn);
                 two_jusu[i] = (int)cmd1.ExecuteScalar();
                 tot_jusu[i] = one_jusu[i] + two_jusu[i];
             }
 
 
             bool is_stw = true;
-            if(inicls.IniControl.getIni(".\\sett.ini", "set", "st2week") != "1") is_stw = false;
+            if(IniControl.getIni(".\\sett.ini", "set", "st2week") != "1") is_stw = false;
             else stw--;
 
             string prt_path = ".\\prt_db\\sisucheck\\jindo_nal\\sisucheck_pfdb_";
@@ -83,19 +90,19 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             string str_out_danstop = g_siilsu_get_Form1.get_fromfile(prt_path + "celldan2");
             string str_out3 = g_siilsu_get_Form1.get_fromfile(prt_path + "3row3");
 
-            System.Text.StringBuilder sb_data = new System.Text.StringBuilder(1000000);
-            System.Text.StringBuilder sb_temp = new System.Text.StringBuilder(10000);
+            StringBuilder sb_data = new StringBuilder(1000000);
+            StringBuilder sb_temp = new StringBuilder(10000);
             string texpage = "</TABLE><CHAR /></TEXT></P><P ColumnBreak=\"false\" PageBreak=\"true\" ParaShape=\"1\" Style=\"0\"><TEXT CharShape=\"1\">";
 
-            string[] wi = inicls.IniControl.getIni(".\\usd.ini", "login", "user").Split(new char[] { '_' });
-            string yR = inicls.IniControl.getIni(".\\usd.ini", "login", "aname");
-            string ayear = inicls.IniControl.getIni(".\\inis.ini", "ayear", "ayear");
+            string[] wi = IniControl.getIni(".\\usd.ini", "login", "user").Split(new char[] { '_' });
+            string yR = IniControl.getIni(".\\usd.ini", "login", "aname");
+            string ayear = IniControl.getIni(".\\inis.ini", "ayear", "ayear");
 
             int tot_csno = 0;
 
             sb_data.Append(g_siilsu_get_Form1.get_fromfile(prt_path + "1pre")); 
 
-            string[] gyangs = inicls.IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split(new char[] { 'ロ' });
+            string[] gyangs = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split(new char[] { 'ロ' });
 
             sb_data.Replace("レ폰트1", gyangs[4]);
             sb_data.Replace("レ폰트2", gyangs[0]);
@@ -110,46 +117,43 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             {
                 string cschar = vs[cs];  
                 string cschar0 = cschar[0].ToString();
-                ds.Clear(); ns.Clear(); ss.Clear(); ss1.Clear();
-                names.Clear(); jes.Clear(); ks.Clear(); ys.Clear();
-                toys.Clear(); jes.Clear(); ks.Clear(); ys.Clear();
-                toys.Clear(); weeks.Clear(); event_stop.Clear();
+                weeks.Clear(); dates.Clear(); topics.Clear(); units.Clear();
+                week_spans.Clear(); chasis.Clear(); pages.Clear(); bigos.Clear();
+                unit_spans.Clear(); chasis.Clear(); pages.Clear(); bigos.Clear();
+                unit_spans.Clear(); days.Clear(); event_stop.Clear();
                 event_node.Clear(); event_name.Clear(); event_subj.Clear();
 
-                int mok;
-                System.Data.OleDb.OleDbCommand cmd2;
+                int mok = 0;
+                OleDbCommand cmd2;
 
-                mok = 0;
-
-                cmd2 = new System.Data.OleDb.OleDbCommand("Select aweekt, adate, aday, ailsu From year_table where ano < " + st2 + " and asubj in ('바', '슬', '즐', '통') and ailsu in ( '1', '4', '5') order by ano", conn);
+                cmd2 = new OleDbCommand("Select aweekt, adate, aday, ailsu From year_table where ano < " + st2 + " and asubj in ('바', '슬', '즐', '통') and ailsu in ( '1', '4', '5') order by ano", conn);
                 dr = cmd2.ExecuteReader();
                 while(dr.Read())
                 {
-                    ds.Add(dr[0].ToString());
-                    ns.Add(dr[1].ToString());
-                    weeks.Add(dr[2].ToString());
+                    weeks.Add(dr[0].ToString());
+                    dates.Add(dr[1].ToString());
+                    days.Add(dr[2].ToString());
                     if(dr[3].ToString() == "4") event_stop.Add(mok);
                     mok += 1;
                 }
                 dr.Close();
 
-                if(ns.Count != 0)
+                if(dates.Count != 0)
                 {
-                    cmd2 = new System.Data.OleDb.OleDbCommand("Select sdan, ssub, scs, sct, sgs, ayoung, stjun From " + cschar0 + " order by sno", connsj1);
+                    cmd2 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs, ayoung, stjun From " + cschar0 + " order by sno", connsj1);
                     dr = cmd2.ExecuteReader();
                     while(dr.Read())
                     {
-                        if(dr[1].ToString() != "") ss.Add(dr[1].ToString());
-                        else ss.Add("-담임 재량-");
-                        jes.Add(dr[2].ToString() + "/" + dr[3].ToString());
-                        ss1.Add(dr[0].ToString());
-                        string kk = dr[4].ToString();
-                        ks.Add(kk);
-                        ys.Add("【" + dr[5].ToString() + "】 " + dr[6].ToString());
+                        if(dr[1].ToString() != "") topics.Add(dr[1].ToString());
+                        else topics.Add("-담임 재량-");
+                        chasis.Add(dr[2].ToString() + "/" + dr[3].ToString());
+                        units.Add(dr[0].ToString());
+                        pages.Add(dr[4].ToString());
+                        bigos.Add("【" + dr[5].ToString() + "】 " + dr[6].ToString());
                     }
                     dr.Close();
 
-                    cmd2 = new System.Data.OleDb.OleDbCommand("Select sub, nae, subj From 행 where subj in ('바', '슬', '즐', '통') order by sno", connsj1);
+                    cmd2 = new OleDbCommand("Select sub, nae, subj From 행 where subj in ('바', '슬', '즐', '통') order by sno", connsj1);
                     dr = cmd2.ExecuteReader();
                     while(dr.Read())
                     {
@@ -166,69 +170,69 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     {
                         try
                         {
-                            ss1.Insert(x_eno, event_node[mok]);
-                            ss.Insert(x_eno, event_name[mok]);
-                            jes.Insert(x_eno, "1/1");
-                            ks.Insert(x_eno, "【" + event_subj[mok] + "】");
-                            ys.Insert(x_eno, "◈" + event_node[mok]);
+                            units.Insert(x_eno, event_node[mok]);
+                            topics.Insert(x_eno, event_name[mok]);
+                            chasis.Insert(x_eno, "1/1");
+                            pages.Insert(x_eno, "【" + event_subj[mok] + "】");
+                            bigos.Insert(x_eno, "◈" + event_node[mok]);
                         }
                         catch
                         {
-                            System.Windows.Forms.MessageBox.Show("1학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
+                            MessageBox.Show("1학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
                         }
                         mok += 1;
                     }
 
-                    int hd = ss1.Count - ns.Count;
-                    if(hd > 0) ss1.RemoveRange(ns.Count, hd);
+                    int hd = units.Count - dates.Count;
+                    if(hd > 0) units.RemoveRange(dates.Count, hd);
 
                     mok = 1;
                     string gozi = "レ";
-                    for(int gi = ds.Count - 1; gi >= 0; gi--)
+                    for(int gi = weeks.Count - 1; gi >= 0; gi--)
                     {
                         if(gozi == "レ")
                         {
-                            gozi = ds[gi];
+                            gozi = weeks[gi];
                             continue;
                         }
-                        if(ds[gi] == gozi)
+                        if(weeks[gi] == gozi)
                         {
-                            names.Add("0");
+                            week_spans.Add("0");
                             mok += 1;
                         }
                         else
                         {
-                            names.Add(mok.ToString());
+                            week_spans.Add(mok.ToString());
                             mok = 1;
-                            gozi = ds[gi];
+                            gozi = weeks[gi];
                         }
                     }
-                    if(gozi != "レ") names.Add(mok.ToString());
-                    names.Reverse();
+                    if(gozi != "レ") week_spans.Add(mok.ToString());
+                    week_spans.Reverse();
 
                     mok = 1;
                     gozi = "レ";
-                    for(int gi = ss1.Count - 1; gi >= 0; gi--)
+                    for(int gi = units.Count - 1; gi >= 0; gi--)
                     {
                         if(gozi == "レ")
                         {
-                            gozi = ss1[gi];
+                            gozi = units[gi];
                             continue;
                         }
-                        if(ss1[gi] == gozi)
+                        if(units[gi] == gozi)
                         {
-                            toys.Add("0");
+                            unit_spans.Add("0");
                             mok += 1;
                         }
                         else
                         {
-                            toys.Add(mok.ToString());
+                            unit_spans.Add(mok.ToString());
                             mok = 1;
-                            gozi = ss1[gi];
+                            gozi = units[gi];
                         }
                     }
-                    if(gozi != "レ") toys.Add(mok.ToString());
-                    toys.Reverse();
+                    if(gozi != "レ") unit_spans.Add(mok.ToString());
+                    unit_spans.Reverse();
 
 
                     if(hd < 0)
@@ -236,19 +240,19 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         hd = -1 * hd;
                         for (int hdh = 0; hdh < hd; hdh++)
                         {
-                            toys.Add("1");
-                            ss1.Add("학기말 총정리");
-                            ss.Add("한 학기 동안 배운 내용 총정리하기");
-                            jes.Add("1/1");
-                            ks.Add("");
-                            ys.Add("【즐】");
+                            unit_spans.Add("1");
+                            units.Add("학기말 총정리");
+                            topics.Add("한 학기 동안 배운 내용 총정리하기");
+                            chasis.Add("1/1");
+                            pages.Add("");
+                            bigos.Add("【즐】");
                         }
                     }
 
                     int toppages = 1;
                     for (int tpg = 1; tpg < 50; tpg++)
                     {
-                        if (tpg * 38 > ns.Count)
+                        if (tpg * 38 > dates.Count)
                         {
                             toppages = tpg;
                             break;
@@ -257,11 +261,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                     int tong_height = 68742;
 
-                    int ppages = (ns.Count + 1) / toppages;
+                    int ppages = (dates.Count + 1) / toppages;
                     int ppteu = 0;
                     if (toppages > 1)
                     {
-                        if ((ns.Count + 1) % toppages > 0) ppteu = 1;
+                        if ((dates.Count + 1) % toppages > 0) ppteu = 1;
                     }			
 
                     int row_height = tong_height / (ppages + 1 + ppteu);
@@ -297,36 +301,36 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         sb_temp.Remove(0, sb_temp.Length);
 
                         int paper_row = 2;
-                        for (int jins=0; jins<ns.Count; jins++)
+                        for (int jins=0; jins<dates.Count; jins++)
                         {
                             paper_row += 1;
 
                             if (jins != 0) sb_temp.Append(str_out2_2);
                             else sb_temp.Append(str_out2_1); 
 
-                            if (names[jins] == "0") sb_temp.Replace(str_out_weekstop, "");
-                            else sb_temp.Replace("レ로스팬주", names[jins]);
+                            if (week_spans[jins] == "0") sb_temp.Replace(str_out_weekstop, "");
+                            else sb_temp.Replace("レ로스팬주", week_spans[jins]);
 
-                            if (toys[jins] == "0") sb_temp.Replace(str_out_danstop, "");
-                            else sb_temp.Replace("レ로스팬단", toys[jins]);
+                            if (unit_spans[jins] == "0") sb_temp.Replace(str_out_danstop, "");
+                            else sb_temp.Replace("レ로스팬단", unit_spans[jins]);
 
                             sb_temp.Replace("レ로스팬단", "1"); 
                             sb_temp.Replace("レ로스팬주", "1");
 
-                            if (!is_bangsisu_saddo) sb_temp.Replace("주1", ds[jins]);
+                            if (!is_bangsisu_saddo) sb_temp.Replace("주1", weeks[jins]);
                             else 
                             {
-                                int bangws = int.Parse(ds[jins]) - 1;
+                                int bangws = int.Parse(weeks[jins]) - 1;
                                 sb_temp.Replace("주1", re_bangsisu[0][bangws]);
                             }
 
-                            sb_temp.Replace("날", ns[jins]);
-                            sb_temp.Replace("요", weeks[jins]);
-                            sb_temp.Replace("レ단", g_siilsu_get_Form1.get_text(ss1[jins]));
-                            sb_temp.Replace("レ학", g_siilsu_get_Form1.get_text(ss[jins]));
-                            sb_temp.Replace("レ과", jes[jins]);
-                            sb_temp.Replace("レ쪽", g_siilsu_get_Form1.get_text(ks[jins]));
-                            sb_temp.Replace("レ템", g_siilsu_get_Form1.get_text(ys[jins]));
+                            sb_temp.Replace("날", dates[jins]);
+                            sb_temp.Replace("요", days[jins]);
+                            sb_temp.Replace("レ단", g_siilsu_get_Form1.get_text(units[jins]));
+                            sb_temp.Replace("レ학", g_siilsu_get_Form1.get_text(topics[jins]));
+                            sb_temp.Replace("レ과", chasis[jins]);
+                            sb_temp.Replace("レ쪽", g_siilsu_get_Form1.get_text(pages[jins]));
+                            sb_temp.Replace("レ템", g_siilsu_get_Form1.get_text(bigos[jins]));
                             sb_temp.Replace("レ높", row_heights);
                             sb_temp.Replace("レ로에", paper_row.ToString());
 
@@ -338,7 +342,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         paper_row += 1;
                         sb_temp.Append(str_out3);
 
-                        tot_csno = ns.Count;
+                        tot_csno = dates.Count;
 
                         sb_temp.Replace("レ템", "▶ 1학기 통합교과 총 시수: " + tot_csno.ToString() + "시간 [바생:" + one_jusu[0].ToString() + ", 슬생:" + one_jusu[1].ToString() + ", 즐생:" + one_jusu[2].ToString() + "]");
                         sb_temp.Replace("レ높", row_heights);
@@ -354,46 +358,45 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     }
                 }
 
-                if (hakgi == 2) tot_csno = ns.Count;
+                if (hakgi == 2) tot_csno = dates.Count;
                 else if (hakgi == 1) continue;
 
-                ds.Clear(); ns.Clear(); ss.Clear(); ss1.Clear();
-                names.Clear(); jes.Clear(); ks.Clear(); ys.Clear();
-                toys.Clear(); jes.Clear(); ks.Clear(); ys.Clear();
-                toys.Clear(); weeks.Clear(); event_stop.Clear();
+                weeks.Clear(); dates.Clear(); topics.Clear(); units.Clear();
+                week_spans.Clear(); chasis.Clear(); pages.Clear(); bigos.Clear();
+                unit_spans.Clear(); chasis.Clear(); pages.Clear(); bigos.Clear();
+                unit_spans.Clear(); days.Clear(); event_stop.Clear();
                 event_node.Clear(); event_name.Clear(); event_subj.Clear();
 
                 mok = 0;
 
-                cmd2 = new System.Data.OleDb.OleDbCommand("Select aweekt, adate, aday, ailsu From year_table where ano >= " + st2 + " and asubj in ('바', '슬', '즐', '통') and ailsu in ( '1', '4', '5') order by ano", conn);
+                cmd2 = new OleDbCommand("Select aweekt, adate, aday, ailsu From year_table where ano >= " + st2 + " and asubj in ('바', '슬', '즐', '통') and ailsu in ( '1', '4', '5') order by ano", conn);
                 dr = cmd2.ExecuteReader();
                 while(dr.Read())
                 {
-                    ds.Add(dr[0].ToString());
-                    ns.Add(dr[1].ToString());
-                    weeks.Add(dr[2].ToString());
+                    weeks.Add(dr[0].ToString());
+                    dates.Add(dr[1].ToString());
+                    days.Add(dr[2].ToString());
                     if(dr[3].ToString() == "4") event_stop.Add(mok);
                     mok += 1;
                 }
                 dr.Close();
 
-                if(ns.Count != 0)
+                if(dates.Count != 0)
                 {
-                    cmd2 = new System.Data.OleDb.OleDbCommand("Select sdan, ssub, scs, sct, sgs, ayoung, stjun From " + cschar0 + " order by sno", connsj2);
+                    cmd2 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs, ayoung, stjun From " + cschar0 + " order by sno", connsj2);
                     dr = cmd2.ExecuteReader();
                     while(dr.Read())
                     {
-                        if (dr[1].ToString() != "") ss.Add(dr[1].ToString());
-                        else ss.Add("-담임 재량-");
-                        jes.Add(dr[2].ToString() + "/" + dr[3].ToString());
-                        ss1.Add(dr[0].ToString());
-                        string kk = dr[4].ToString();
-                        ks.Add(kk);
-                        ys.Add("【" + dr[5].ToString() + "】 " + dr[6].ToString());
+                        if (dr[1].ToString() != "") topics.Add(dr[1].ToString());
+                        else topics.Add("-담임 재량-");
+                        chasis.Add(dr[2].ToString() + "/" + dr[3].ToString());
+                        units.Add(dr[0].ToString());
+                        pages.Add(dr[4].ToString());
+                        bigos.Add("【" + dr[5].ToString() + "】 " + dr[6].ToString());
                     }
                     dr.Close();
 
-                    cmd2 = new System.Data.OleDb.OleDbCommand("Select sub, nae, subj From 행 where subj in ('바', '슬', '즐', '통') order by sno", connsj2);
+                    cmd2 = new OleDbCommand("Select sub, nae, subj From 행 where subj in ('바', '슬', '즐', '통') order by sno", connsj2);
                     dr = cmd2.ExecuteReader();
                     while(dr.Read())
                     {
@@ -410,88 +413,88 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     {
                         try
                         {
-                            ss1.Insert(x_eno, event_node[mok]);
-                            ss.Insert(x_eno, event_name[mok]);
-                            jes.Insert(x_eno, "1/1");
-                            ks.Insert(x_eno, "【" + event_subj[mok] + "】");
-                            ys.Insert(x_eno, "◈" + event_node[mok]);
+                            units.Insert(x_eno, event_node[mok]);
+                            topics.Insert(x_eno, event_name[mok]);
+                            chasis.Insert(x_eno, "1/1");
+                            pages.Insert(x_eno, "【" + event_subj[mok] + "】");
+                            bigos.Insert(x_eno, "◈" + event_node[mok]);
                         }
                         catch
                         {
-                            System.Windows.Forms.MessageBox.Show("2학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
+                            MessageBox.Show("2학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
                         }
                         mok += 1;
                     }
 
-                    int hd = ss1.Count - ns.Count;
-                    if(hd > 0) ss1.RemoveRange(ns.Count, hd);
+                    int hd = units.Count - dates.Count;
+                    if(hd > 0) units.RemoveRange(dates.Count, hd);
 
                     mok = 1;
                     string gozi = "レ";
-                    for(int gi = ds.Count - 1; gi >= 0; gi--)
+                    for(int gi = weeks.Count - 1; gi >= 0; gi--)
                     {
                         if(gozi == "レ")
                         {
-                            gozi = ds[gi];
+                            gozi = weeks[gi];
                             continue;
                         }
-                        if(ds[gi] == gozi)
+                        if(weeks[gi] == gozi)
                         {
-                            names.Add("0");
+                            week_spans.Add("0");
                             mok += 1;
                         }
                         else
                         {
-                            names.Add(mok.ToString());
+                            week_spans.Add(mok.ToString());
                             mok = 1;
-                            gozi = ds[gi];
+                            gozi = weeks[gi];
                         }
                     }
-                    if(gozi != "レ") names.Add(mok.ToString());
-                    names.Reverse();
+                    if(gozi != "レ") week_spans.Add(mok.ToString());
+                    week_spans.Reverse();
 
                     mok = 1;
                     gozi = "レ";
-                    for(int gi = ss1.Count - 1; gi >= 0; gi--)
+                    for(int gi = units.Count - 1; gi >= 0; gi--)
                     {
                         if(gozi == "レ")
                         {
-                            gozi = ss1[gi];
+                            gozi = units[gi];
                             continue;
                         }
-                        if(ss1[gi] == gozi)
+                        if(units[gi] == gozi)
                         {
-                            toys.Add("0");
+                            unit_spans.Add("0");
                             mok += 1;
                         }
                         else
                         {
-                            toys.Add(mok.ToString());
+                            unit_spans.Add(mok.ToString());
                             mok = 1;
-                            gozi = ss1[gi];
+                            gozi = units[gi];
                         }
                     }
-                    if(gozi != "レ") toys.Add(mok.ToString());
-                    toys.Reverse();
+                    if(gozi != "レ") unit_spans.Add(mok.ToString());
+                    unit_spans.Reverse();
 
                     if(hd < 0)
                     {
                         hd = -1 * hd;
                         for (int hdh = 0; hdh < hd; hdh++)
                         {
-                            toys.Add("1");
-                            ss1.Add("학기말 총정리");
-                            ss.Add("한 학기 동안 배운 내용 총정리하기");
-                            jes.Add("1/1");
-                            ks.Add("");
-                            ys.Add("【즐】");
+                            unit_spans.Add("1");
+                            units.Add("학기말 총정리");
+                            topics.Add("한 학기 동안 배운 내용 총정리하기");
+                            chasis.Add("1/1");
+                            pages.Add("");
+                            bigos.Add("【즐】");
                         }
                     }
 
                     int toppages = 1;
                     for (int tpg = 1; tpg < 50; tpg++)
                     {
-                        if (tpg * 38 > ns.Count)
+                        if (tpg * 38 > dates.Count)
                         {
                             toppages = tpg;
                             break;
@@ -500,11 +503,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                     int tong_height = 68742;
 
-                    int ppages = (ns.Count + 1) / toppages;
+                    int ppages = (dates.Count + 1) / toppages;
                     int ppteu = 0;
                     if (toppages > 1)
                     {
-                        if ((ns.Count + 1) % toppages > 0) ppteu = 1;
+                        if ((dates.Count + 1) % toppages > 0) ppteu = 1;
                     }			
 
                     int row_height = tong_height / (ppages + 1 + ppteu);
@@ -538,18 +541,18 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     sb_temp.Remove(0, sb_temp.Length);
 
                     int paper_row = 2;
-                    for (int jins = 0; jins < ns.Count; jins++)
+                    for (int jins = 0; jins < dates.Count; jins++)
                     {
                         paper_row += 1;
 
                         if (jins != 0) sb_temp.Append(str_out2_2);
                         else sb_temp.Append(str_out2_1); 
 
-                        if (names[jins] == "0") sb_temp.Replace(str_out_weekstop, "");
-                        else sb_temp.Replace("レ로스팬주", names[jins]);
+                        if (week_spans[jins] == "0") sb_temp.Replace(str_out_weekstop, "");
+                        else sb_temp.Replace("レ로스팬주", week_spans[jins]);
 
-                        if (toys[jins] == "0") sb_temp.Replace(str_out_danstop, "");
-                        else sb_temp.Replace("レ로스팬단", toys[jins]);
+                        if (unit_spans[jins] == "0") sb_temp.Replace(str_out_danstop, "");
+                        else sb_temp.Replace("レ로스팬단", unit_spans[jins]);
 
                         sb_temp.Replace("レ로스팬단", "1"); 
                         sb_temp.Replace("レ로스팬주", "1");
@@ -558,24 +561,24 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         {
                             if (!is_bangsisu_saddo)
                             {
-                                int replace_wis = int.Parse(ds[jins]) - stw;
+                                int replace_wis = int.Parse(weeks[jins]) - stw;
                                 sb_temp.Replace("주1", replace_wis.ToString());
                             }
                             else
                             {
-                                int replace_wis = int.Parse(ds[jins]) - stw - 1;
+                                int replace_wis = int.Parse(weeks[jins]) - stw - 1;
                                 sb_temp.Replace("주1", re_bangsisu[1][replace_wis]);
                             }
                         }
-                        else sb_temp.Replace("주1", ds[jins]);
+                        else sb_temp.Replace("주1", weeks[jins]);
 
-                        sb_temp.Replace("날", ns[jins]);
-                        sb_temp.Replace("요", weeks[jins]);
-                        sb_temp.Replace("レ단", g_siilsu_get_Form1.get_text(ss1[jins]));
-                        sb_temp.Replace("レ학", g_siilsu_get_Form1.get_text(ss[jins]));
-                        sb_temp.Replace("レ과", jes[jins]);
-                        sb_temp.Replace("レ쪽", g_siilsu_get_Form1.get_text(ks[jins]));
-                        sb_temp.Replace("レ템", g_siilsu_get_Form1.get_text(ys[jins]));
+                        sb_temp.Replace("날", dates[jins]);
+                        sb_temp.Replace("요", days[jins]);
+                        sb_temp.Replace("レ단", g_siilsu_get_Form1.get_text(units[jins]));
+                        sb_temp.Replace("レ학", g_siilsu_get_Form1.get_text(topics[jins]));
+                        sb_temp.Replace("レ과", chasis[jins]);
+                        sb_temp.Replace("レ쪽", g_siilsu_get_Form1.get_text(pages[jins]));
+                        sb_temp.Replace("レ템", g_siilsu_get_Form1.get_text(bigos[jins]));
                         sb_temp.Replace("レ높", row_heights);
                         sb_temp.Replace("レ로에", paper_row.ToString());
 
@@ -587,9 +590,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     paper_row += 1;
                     sb_temp.Append(str_out3);
 
-                    int totxxx = tot_csno + ns.Count;
+                    int totxxx = tot_csno + dates.Count;
 
-                    sb_temp.Replace("レ템", "▶ 2학기 총 시수: " + ns.Count.ToString() + "시간 [바생:" + two_jusu[0].ToString() + ", 슬생:" + two_jusu[1].ToString() + ", 즐생:" + two_jusu[2].ToString() + "]    ▶ 연간 총 시수: " + totxxx.ToString() + "시간 [바생:" + tot_jusu[0].ToString() + ", 슬생:" + tot_jusu[1].ToString() + ", 즐생:" + tot_jusu[2].ToString() + "]");
+                    sb_temp.Replace("レ템", "▶ 2학기 총 시수: " + dates.Count.ToString() + "시간 [바생:" + two_jusu[0].ToString() + ", 슬생:" + two_jusu[1].ToString() + ", 즐생:" + two_jusu[2].ToString() + "]    ▶ 연간 총 시수: " + totxxx.ToString() + "시간 [바생:" + tot_jusu[0].ToString() + ", 슬생:" + tot_jusu[1].ToString() + ", 즐생:" + tot_jusu[2].ToString() + "]");
                     sb_temp.Replace("レ높", row_heights);
                     sb_temp.Replace("レ로에", paper_row.ToString());
 
@@ -611,11 +614,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             string file_head = "";
             foreach (string xtte in vs) file_head += xtte + "_";
 			
-            System.IO.StreamWriter sw1 = new System.IO.StreamWriter(".\\hwp\\" + file_head.Trim(new char[] { '_' }) + ".hwp");
+            StreamWriter sw1 = new StreamWriter(".\\hwp\\" + file_head.Trim(new char[] { '_' }) + ".hwp");
             sw1.Write(sb_data);
             sw1.Close();
 			
-            System.Diagnostics.Process.Start(".\\hwp\\" + file_head.Trim(new char[] { '_' }) + ".hwp");
+            Process.Start(".\\hwp\\" + file_head.Trim(new char[] { '_' }) + ".hwp");
         }
     }
 }
