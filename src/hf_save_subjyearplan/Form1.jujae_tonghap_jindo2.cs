@@ -29,32 +29,32 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				g_siilsu.conv_bangsisu();
 			}
 
-			List<string> g1 = new List<string>(150);
-			List<string> g2 = new List<string>(150);
-			List<string> g3 = new List<string>(150);
-			List<string> g4 = new List<string>(150);
-			List<string> g5 = new List<string>(150);
-			List<string> g6 = new List<string>(150);
-			List<string> g7 = new List<string>(150);
-			List<string> g8 = new List<string>(150);
-			List<string> g9 = new List<string>(150);
-			List<string> g10 = new List<string>(150);
-			List<string> g11 = new List<string>(150);
-			List<string> g12 = new List<string>(150);
-			List<string> g13 = new List<string>(150);
-			List<string> g14 = new List<string>(150);
-			List<string> g15 = new List<string>(150);
-			List<string> g16 = new List<string>(150);
+			List<string> weeks = new List<string>(150);
+			List<string> dates = new List<string>(150);
+			List<string> days = new List<string>(150);
+			List<string> units = new List<string>(150);
+			List<string> topics = new List<string>(150);
+			List<string> chasis = new List<string>(150);
+			List<string> pages = new List<string>(150);
+			List<string> bigos = new List<string>(150);
+			List<string> big_titles = new List<string>(150);
+			List<string> so_titles = new List<string>(150);
+			List<string> subj_names = new List<string>(150);
+			List<string> sigis = new List<string>(150);
+			List<string> mmdds = new List<string>(150);
+			List<string> sp_ts = new List<string>(150);
+			List<string> big_title_spans = new List<string>(150);
+			List<string> so_title_spans = new List<string>(150);
 			
-			List<int> g17 = new List<int>(20);
-			List<string> g18 = new List<string>(150);
-			List<string> g19 = new List<string>(150);
+			List<int> event_stop = new List<int>(20);
+			List<string> event_node = new List<string>(150);
+			List<string> event_name = new List<string>(150);
 			
-			List<string> g20 = new List<string>(40);
+			List<string> event_subj = new List<string>(40);
 			
 			string s1;
 			string s2;
-			string s3;
+			string subj;
 			
 			OleDbDataReader dr1;
 			
@@ -132,24 +132,24 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					sti1--;
 				}
 
-				List<string> ssa2 = new List<string>();
+				List<string> changche_areas = new List<string>();
 				
 
 				if (cchangsubjs == null)
 				{
 					for (int i = 0; i < two_subj_her.Count; i++)
 					{
-						ssa2.Add("'창', '자', '동', '봉', '진', '안'");	
+						changche_areas.Add("'창', '자', '동', '봉', '진', '안'");	
 					}
 				}
 				else 
 				{
 					foreach(string s9 in cchangsubjs)
 					{
-						ssa2.Add("'" + s9 + "'");	
+						changche_areas.Add("'" + s9 + "'");	
 					}
 					
-					if (ssa2.Count != two_subj_her.Count)
+					if (changche_areas.Count != two_subj_her.Count)
 					{
 						MessageBox.Show("창체세부영역 오류! 과목수를 창체 세부영역과 같이 만드세요.");
 						return;
@@ -159,102 +159,99 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				for (int i = 0; i < two_subj_her.Count; i++)
 				{
 					string subj_full = two_subj_her[i];
-					s3 = subj_full[0].ToString();
-					s2 = ssa2[i];
+					subj = subj_full[0].ToString();
+					s2 = changche_areas[i];
 
-					g1.Clear();
-					g2.Clear();
-					g3.Clear();
-					g4.Clear();
-					g5.Clear();
-					g6.Clear();
-					g7.Clear();
-					g8.Clear();
+					weeks.Clear();
+					dates.Clear();
+					days.Clear();
+					units.Clear();
+					topics.Clear();
+					chasis.Clear();
+					pages.Clear();
+					bigos.Clear();
 
-					g9.Clear();
-					g10.Clear();
-					g11.Clear();
-					g12.Clear();
-					g13.Clear();
-					g14.Clear();
-					g15.Clear();
-					g16.Clear();
-					g17.Clear();
-					g18.Clear();
-					g19.Clear();
-					g20.Clear();
+					big_titles.Clear();
+					so_titles.Clear();
+					subj_names.Clear();
+					sigis.Clear();
+					mmdds.Clear();
+					sp_ts.Clear();
+					big_title_spans.Clear();
+					so_title_spans.Clear();
+					event_stop.Clear();
+					event_node.Clear();
+					event_name.Clear();
+					event_subj.Clear();
 
 					int allcount1 = 0;
 
-					s1 = "Select aweekt, adate, aday, ailsu From year_table where ano < " + stw1.ToString() + " and asubj = '" + s3 + "' and ailsu in ( '1', '4', '5') order by ano";
+					s1 = "Select aweekt, adate, aday, ailsu From year_table where ano < " + stw1.ToString() + " and asubj = '" + subj + "' and ailsu in ( '1', '4', '5') order by ano";
 
 					OleDbCommand year_table_cmd1 = new OleDbCommand(s1, year_table_db_conn);
 					dr1 = year_table_cmd1.ExecuteReader();
 					while (dr1.Read())
 					{
-						g1.Add(dr1[0].ToString());
-						g2.Add(dr1[1].ToString());
-						g3.Add(dr1[2].ToString());
+						weeks.Add(dr1[0].ToString());
+						dates.Add(dr1[1].ToString());
+						days.Add(dr1[2].ToString());
 						allcount1++;
 					}
 					dr1.Close();
 
-					if (g2.Count != 0)
+					if (dates.Count != 0)
 					{
-						s1 = @"Select sdan, ssub, scs, sct, sgs, stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, sp_t From " + s3 + " order by sgno";
+						s1 = @"Select sdan, ssub, scs, sct, sgs, stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, sp_t From " + subj + " order by sgno";
                         OleDbCommand recheck1_file_cmd1 = new OleDbCommand(s1, recheck1_file_conn1);
 						dr1 = recheck1_file_cmd1.ExecuteReader();
 						while (dr1.Read())
 						{
 							if (dr1[1].ToString() != "")
 							{
-								g5.Add(dr1[1].ToString());
+								topics.Add(dr1[1].ToString());
 							}
 							else
 							{
-								g5.Add("-담임 재량-");
+								topics.Add("-담임 재량-");
 							}
 
-							g6.Add(dr1[2].ToString() + "/" + dr1[3].ToString());
+							chasis.Add(dr1[2].ToString() + "/" + dr1[3].ToString());
 
-							g8.Add(dr1[5].ToString());
+							bigos.Add(dr1[5].ToString());
 
-							g4.Add(dr1[0].ToString());
+							units.Add(dr1[0].ToString());
 							if (ischangche(dr1[6].ToString()))
 							{
-								g7.Add("");
+								pages.Add("");
 
 							}
 							else
 							{
-								g7.Add(dr1[4].ToString());
+								pages.Add(dr1[4].ToString());
 							}
-							string ss11 = smhamsu.Class1.convert_tolongname(dr1[6].ToString());
-							g11.Add(ss11);
-							g12.Add(dr1[12].ToString());
-							g9.Add(dr1[11].ToString());
+							subj_names.Add(smhamsu.Class1.convert_tolongname(dr1[6].ToString()));
+							sigis.Add(dr1[12].ToString());
+							big_titles.Add(dr1[11].ToString());
 
-							g10.Add(dr1[7].ToString());
+							so_titles.Add(dr1[7].ToString());
 
-							string s7 = dr1[8].ToString() + "(" + dr1[9].ToString() + ")-" + dr1[10].ToString();
+							mmdds.Add(dr1[8].ToString() + "(" + dr1[9].ToString() + ")-" + dr1[10].ToString());
 
-							g13.Add(s7);
-
-							g14.Add(dr1[13].ToString());
+							sp_ts.Add(dr1[13].ToString());
 
 						}
 						dr1.Close();
 						int sdfd = 0;
 
-						foreach (int ss_1 in g17)
+						foreach (int ss_1 in event_stop)
 						{
 							try
 							{
-								g4.Insert(ss_1, g18[sdfd]);
-								g5.Insert(ss_1, g19[sdfd]);
-								g6.Insert(ss_1, "1/1");
-								g7.Insert(ss_1, "");
-								g8.Insert(ss_1, "◈" + g18[sdfd]);
+								units.Insert(ss_1, event_node[sdfd]);
+								topics.Insert(ss_1, event_name[sdfd]);
+								chasis.Insert(ss_1, "1/1");
+								pages.Insert(ss_1, "");
+								bigos.Insert(ss_1, "◈" + event_node[sdfd]);
 							}
 							catch
 							{
@@ -263,101 +260,100 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							sdfd++;
 						}
 
-						int abc;
-						abc = g4.Count - g2.Count;
-						if (abc > 0)
+						int extra_units = units.Count - dates.Count;
+						if (extra_units > 0)
 						{
-							g4.RemoveRange(g2.Count, abc);
-							g11.RemoveRange(g2.Count, abc);
+							units.RemoveRange(dates.Count, extra_units);
+							subj_names.RemoveRange(dates.Count, extra_units);
 						}
 
 
 						sdfd = 1;
 						string szz1= "レ";
 						
-						for (int h = g9.Count - 1; h >= 0; h--)
+						for (int h = big_titles.Count - 1; h >= 0; h--)
 						{
 							if (szz1 != "レ")
 							{
-								if (g9[h] == szz1)
+								if (big_titles[h] == szz1)
 								{
-									g15.Add(@"0");
+									big_title_spans.Add(@"0");
 									sdfd++;
 								}
 								else
 								{
-									g15.Add(sdfd.ToString());
+									big_title_spans.Add(sdfd.ToString());
 									sdfd = 1;
-									szz1 = g9[h];
+									szz1 = big_titles[h];
 								}
 							}
 							else
 							{
-								szz1 = g9[h];
+								szz1 = big_titles[h];
 							}
 						}
 
 						if (szz1 != "レ")
 						{
-							g15.Add(sdfd.ToString());
+							big_title_spans.Add(sdfd.ToString());
 						}
 
-						g15.Reverse();
+						big_title_spans.Reverse();
 
 
 						sdfd = 1;
 						szz1 = "レ";
-						for (int h = g10.Count - 1; h >= 0; h--)
+						for (int h = so_titles.Count - 1; h >= 0; h--)
 						{
 							if (szz1 != "レ")
 							{
-								if (g10[h] == szz1)
+								if (so_titles[h] == szz1)
 								{
-									g16.Add(@"0");
+									so_title_spans.Add(@"0");
 									sdfd++;
 								}
 								else
 								{
-									g16.Add(sdfd.ToString());
+									so_title_spans.Add(sdfd.ToString());
 									sdfd = 1;
-									szz1 = g10[h];
+									szz1 = so_titles[h];
 								}
 							}
 							else
 							{
-								szz1 = g10[h];
+								szz1 = so_titles[h];
 							}
 						}
 
 						if (szz1 != "レ")
 						{
-							g16.Add(sdfd.ToString());
+							so_title_spans.Add(sdfd.ToString());
 						}
 
-						g16.Reverse();
+						so_title_spans.Reverse();
 
-						if (abc < 0)
+						if (extra_units < 0)
 						{
-							abc = -1 * abc;
+							extra_units = -1 * extra_units;
 
-							for (int j = 0; j < abc; j++)
+							for (int j = 0; j < extra_units; j++)
 							{
-								g15.Add("1");
-								g16.Add("1");
-								g4.Add("학기말 총정리");
-								g5.Add("한 학기 동안 배운 내용 총정리하기");
-								g6.Add("1/1");
-								g7.Add("");
-								g8.Add("");
+								big_title_spans.Add("1");
+								so_title_spans.Add("1");
+								units.Add("학기말 총정리");
+								topics.Add("한 학기 동안 배운 내용 총정리하기");
+								chasis.Add("1/1");
+								pages.Add("");
+								bigos.Add("");
 
-								g10.Add("");
-								g9.Add("");
+								so_titles.Add("");
+								big_titles.Add("");
 
-								g12.Add("");
-								g11.Add("");
+								sigis.Add("");
+								subj_names.Add("");
 
-								g13.Add("");
-								g14.Add("");
+								mmdds.Add("");
+								sp_ts.Add("");
 							}
 
 						}
@@ -366,19 +362,17 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 						for (int i2 = 1; i2 < 50; i2++)
 						{
-							if (i2 * 38 > g2.Count)
+							if (i2 * 38 > dates.Count)
 							{
 								lo = i2;
 								break;
 							}
 						}
 						int kofix = 68742;
-						int loll;
-
-						loll = (g2.Count + 1) / lo;
+						int loll = (dates.Count + 1) / lo;
 						int gffe = 0;
 
-						if (lo > 1 && ((g2.Count + 1) % lo) > 0)
+						if (lo > 1 && ((dates.Count + 1) % lo) > 0)
 						{
 							gffe = 1;
 						}
@@ -389,9 +383,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						{
 							rowheight = 4000;
 						}
-						string sdfdf;
-
-						sdfdf = rowheight.ToString();
+						string row_height_str = rowheight.ToString();
 
 						if (hakgi != 2)
 						{
@@ -407,7 +399,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 							sb111.Append(tablehead);
 
-							sb111.Replace("レ높", sdfdf);
+							sb111.Replace("レ높", row_height_str);
 							
 							sb111.Replace("レ교과지도계획", "주제 통합 교육과정 연간지도계획");
 							sb111.Replace("レ학년", as_year + "학년도 1학기");
@@ -447,7 +439,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							sb111.Remove(0, sb111.Length);
 							
 							int rowcount = 2;
-							for (int j = 0; j < g2.Count; j++ )
+							for (int j = 0; j < dates.Count; j++ )
 							{
 								rowcount++;
 								if ( j != 0)
@@ -459,61 +451,61 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 									sb111.Append(cell1);
 								}
 
-								if (g15[j] == "0")
+								if (big_title_spans[j] == "0")
 								{
 									sb111.Replace(cellweek, "");
 								}
 								else 
 								{
-									sb111.Replace("レ로스팬주", g15[j]);	
+									sb111.Replace("レ로스팬주", big_title_spans[j]);	
 								}
 
-								if (g16[j] == "0")
+								if (so_title_spans[j] == "0")
 								{
 									sb111.Replace(celldan, "");
 								}
 								else 
 								{
-									sb111.Replace("レ로스팬단", g16[j]);	
+									sb111.Replace("レ로스팬단", so_title_spans[j]);	
 								}
 
 								sb111.Replace("レ로스팬단", "1");
 								sb111.Replace("レ로스팬주", "1");
 
-								sb111.Replace("レ주1", g_siilsu.get_text(g9[j]));
-								sb111.Replace("レ날", g_siilsu.get_text(g10[j]));
-								sb111.Replace("レ요", g11[j]);
-								sb111.Replace("レ학", g_siilsu.get_text(g5[j]));
+								sb111.Replace("レ주1", g_siilsu.get_text(big_titles[j]));
+								sb111.Replace("レ날", g_siilsu.get_text(so_titles[j]));
+								sb111.Replace("レ요", subj_names[j]);
+								sb111.Replace("レ학", g_siilsu.get_text(topics[j]));
 
 
 								if (bigoj == bigo_joung.b_sigi)
 								{
-									sb111.Replace("レ템", g_siilsu.get_text(g12[j]));
+									sb111.Replace("レ템", g_siilsu.get_text(sigis[j]));
 
 								}
 								else if (bigoj == bigo_joung.b_chasi)
 								{
-									sb111.Replace("レ템", g_siilsu.get_text(g6[j]));
+									sb111.Replace("レ템", g_siilsu.get_text(chasis[j]));
 								}
 								else if (bigoj == bigo_joung.b_mmdd)
 								{
-									sb111.Replace("レ템", g_siilsu.get_text(g13[j]));
+									sb111.Replace("レ템", g_siilsu.get_text(mmdds[j]));
 								}
 								else if (bigoj == bigo_joung.b_page)
 								{
-									sb111.Replace("レ템", g_siilsu.get_text(g7[j]));
+									sb111.Replace("レ템", g_siilsu.get_text(pages[j]));
 								}
 								else if (bigoj == bigo_joung.b_jujaea)
 								{
-									sb111.Replace("レ템", g_siilsu.get_text(g14[j]));
+									sb111.Replace("レ템", g_siilsu.get_text(sp_ts[j]));
 								}
 								else
 								{
-									sb111.Replace("レ템", g_siilsu.get_text(g8[j]));	
+									sb111.Replace("レ템", g_siilsu.get_text(bigos[j]));	
 								}
 
 
-								sb111.Replace("レ높", sdfdf);
+								sb111.Replace("レ높", row_height_str);
 								sb111.Replace("レ로에", rowcount.ToString());
 								sb.Append(sb111);
 								sb111.Remove(0, sb111.Length);
@@ -525,7 +517,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							
 							string ss3 = @"▶";
 							
-							foreach(string s121 in g11)
+							foreach(string s121 in subj_names)
 							{
 								string s13 = g_siilsu.fix_subjsave(s121);
 								if (so_ary1.Contains(s13))
@@ -551,11 +543,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							rowcount++;
 							sb111.Append(cell3);
 
-							all_week = g2.Count;
+							all_week = dates.Count;
 							
 							sb111.Replace("レ템", "▶ 1학기 총 시수: " + all_week.ToString() + "시간   " + ss3);
 
-							sb111.Replace("レ높", sdfdf);
+							sb111.Replace("レ높", row_height_str);
 							sb111.Replace("レ로에", rowcount.ToString());
 							sb.Append(sb111);
 							sb111.Remove(0, sb111.Length);
@@ -568,42 +560,42 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 					if (hakgi == 2)
 					{
-						all_week = g2.Count;
+						all_week = dates.Count;
 					}
 					else if (hakgi == 1)
 					{
 						continue;
 					}
 
-					g1.Clear();
-					g2.Clear();
-					g3.Clear();
-					g4.Clear();
-					g5.Clear();
-					g6.Clear();
-					g7.Clear();
-					g8.Clear();
+					weeks.Clear();
+					dates.Clear();
+					days.Clear();
+					units.Clear();
+					topics.Clear();
+					chasis.Clear();
+					pages.Clear();
+					bigos.Clear();
 
-					g9.Clear();
-					g10.Clear();
-					g11.Clear();
-					g12.Clear();
-					g13.Clear();
-					g14.Clear();
-					g15.Clear();
-					g16.Clear();
-					g17.Clear();
-					g18.Clear();
-					g19.Clear();
-					g20.Clear();
+					big_titles.Clear();
+					so_titles.Clear();
+					subj_names.Clear();
+					sigis.Clear();
+					mmdds.Clear();
+					sp_ts.Clear();
+					big_title_spans.Clear();
+					so_title_spans.Clear();
+					event_stop.Clear();
+					event_node.Clear();
+					event_name.Clear();
+					event_subj.Clear();
 
 					int year_table_loop_count = 0;
-					s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj = '" + s3 + @"' and ailsu in ( '1', '4', '5') order by ano";
-					if (s3 == "국")
+					s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj = '" + subj + @"' and ailsu in ( '1', '4', '5') order by ano";
+					if (subj == "국")
 					{
 						s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj in ('국', '듣', '읽', '쓰') and ailsu in ( '1', '4', '5') order by ano";
 					}
-					else if (s3 == "창")
+					else if (subj == "창")
 					{
 						s1 = @"Select aweekt, adate, aday, ailsu From year_table where ano >= " + stw1.ToString() + @" and asubj in (" + s2 + @") and ailsu in ( '1', '4', '5') order by ano";
 					}
@@ -611,16 +603,16 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					dr1 = year_table_cmd2.ExecuteReader();
 					while (dr1.Read())
 					{
-						g1.Add(dr1[0].ToString());
-						g2.Add(dr1[1].ToString());
-						g3.Add(dr1[2].ToString());
+						weeks.Add(dr1[0].ToString());
+						dates.Add(dr1[1].ToString());
+						days.Add(dr1[2].ToString());
 						year_table_loop_count++;
 					}
 					dr1.Close();
 
-					if (g2.Count != 0)
+					if (dates.Count != 0)
 					{
-						s1 = "Select sdan, ssub, scs, sct, sgs, stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, sp_t From " + s3 + " order by sgno";
+						s1 = "Select sdan, ssub, scs, sct, sgs, stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, sp_t From " + subj + " order by sgno";
 	                    OleDbCommand recheck1_file_cmd2 = new OleDbCommand(s1, recheck1_file_conn2);
 
 						dr1 = recheck1_file_cmd2.ExecuteReader();
@@ -628,56 +620,53 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						{
 							if (dr1[1].ToString() != "")
 							{
-								g5.Add(dr1[1].ToString());
+								topics.Add(dr1[1].ToString());
 							}
 							else
 							{
-								g5.Add("-담임 재량-");
+								topics.Add("-담임 재량-");
 							}
 
-							g6.Add(dr1[2].ToString() + "/" + dr1[3].ToString());
+							chasis.Add(dr1[2].ToString() + "/" + dr1[3].ToString());
 
-							g8.Add(dr1[5].ToString());
+							bigos.Add(dr1[5].ToString());
 
-							g4.Add(dr1[0].ToString());
+							units.Add(dr1[0].ToString());
 
 							if (ischangche(dr1[6].ToString()))
 							{
-								g7.Add("");
+								pages.Add("");
 
 							}
 							else
 							{
-								g7.Add(dr1[4].ToString());
+								pages.Add(dr1[4].ToString());
 							}
 
-							string ss11 = smhamsu.Class1.convert_tolongname(dr1[6].ToString());
-							g11.Add(ss11);
-							g12.Add(dr1[12].ToString());
-							g9.Add(dr1[11].ToString());
+							subj_names.Add(smhamsu.Class1.convert_tolongname(dr1[6].ToString()));
+							sigis.Add(dr1[12].ToString());
+							big_titles.Add(dr1[11].ToString());
 
-							g10.Add(dr1[7].ToString());
+							so_titles.Add(dr1[7].ToString());
 
-							string s7 = dr1[8].ToString() + "(" + dr1[9].ToString() + ")-" + dr1[10].ToString();
+							mmdds.Add(dr1[8].ToString() + "(" + dr1[9].ToString() + ")-" + dr1[10].ToString());
 
-							g13.Add(s7);
-
-							g14.Add(dr1[13].ToString());
+							sp_ts.Add(dr1[13].ToString());
 						}
 
 						dr1.Close();
 
 						int sdfd = 0;
 
-						foreach (int ss_1 in g17)
+						foreach (int ss_1 in event_stop)
 						{
 							try
 							{
-								g4.Insert(ss_1, g18[sdfd]);
-								g5.Insert(ss_1, g19[sdfd]);
-								g6.Insert(ss_1, "1/1");
-								g7.Insert(ss_1, "");
-								g8.Insert(ss_1, "◈" + g18[sdfd]);
+								units.Insert(ss_1, event_node[sdfd]);
+								topics.Insert(ss_1, event_name[sdfd]);
+								chasis.Insert(ss_1, "1/1");
+								pages.Insert(ss_1, "");
+								bigos.Insert(ss_1, "◈" + event_node[sdfd]);
 							}
 							catch
 							{
@@ -689,12 +678,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 						}
 
-						int abc;
-						abc = g4.Count - g2.Count;
-						if (abc > 0)
+						int extra_units = units.Count - dates.Count;
+						if (extra_units > 0)
 						{
-							g4.RemoveRange(g2.Count, abc);
-							g11.RemoveRange(g2.Count, abc);
+							units.RemoveRange(dates.Count, extra_units);
+							subj_names.RemoveRange(dates.Count, extra_units);
 						}
 
 
@@ -702,88 +690,88 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						sdfd = 1;
 						string szz1 = "レ";
 						
-						for (int h = g9.Count - 1; h >= 0; h--)
+						for (int h = big_titles.Count - 1; h >= 0; h--)
 						{
 							if (szz1 != "レ")
 							{
-								if (g9[h] == szz1)
+								if (big_titles[h] == szz1)
 								{
-									g15.Add(@"0");
+									big_title_spans.Add(@"0");
 									sdfd++;
 								}
 								else
 								{
-									g15.Add(sdfd.ToString());
+									big_title_spans.Add(sdfd.ToString());
 									sdfd = 1;
-									szz1 = g9[h];
+									szz1 = big_titles[h];
 								}
 							}
 							else
 							{
-								szz1 = g9[h];
+								szz1 = big_titles[h];
 							}
 						}
 
 						if (szz1 != "レ")
 						{
-							g15.Add(sdfd.ToString());
+							big_title_spans.Add(sdfd.ToString());
 						}
 
-						g15.Reverse();
+						big_title_spans.Reverse();
 
 						sdfd = 1;
 						szz1 = "レ";
-						for (int h = g10.Count - 1; h >= 0; h--)
+						for (int h = so_titles.Count - 1; h >= 0; h--)
 						{
 							if (szz1 != "レ")
 							{
-								if (g10[h] == szz1)
+								if (so_titles[h] == szz1)
 								{
-									g16.Add(@"0");
+									so_title_spans.Add(@"0");
 									sdfd++;
 								}
 								else
 								{
-									g16.Add(sdfd.ToString());
+									so_title_spans.Add(sdfd.ToString());
 									sdfd = 1;
-									szz1 = g10[h];
+									szz1 = so_titles[h];
 								}
 							}
 							else
 							{
-								szz1 = g10[h];
+								szz1 = so_titles[h];
 							}
 						}
 
 						if (szz1 != "レ")
 						{
-							g16.Add(sdfd.ToString());
+							so_title_spans.Add(sdfd.ToString());
 						}
 
-						g16.Reverse();
+						so_title_spans.Reverse();
 						
-						if (abc < 0)
+						if (extra_units < 0)
 						{
-							abc = -1 * abc;
+							extra_units = -1 * extra_units;
 
-							for (int j = 0; j < abc; j++)
+							for (int j = 0; j < extra_units; j++)
 							{
-								g15.Add("1");
-								g16.Add("1");
-								g4.Add("학기말 총정리");
-								g5.Add("한 학기 동안 배운 내용 총정리하기");
-								g6.Add("1/1");
-								g7.Add("");
-								g8.Add("");
+								big_title_spans.Add("1");
+								so_title_spans.Add("1");
+								units.Add("학기말 총정리");
+								topics.Add("한 학기 동안 배운 내용 총정리하기");
+								chasis.Add("1/1");
+								pages.Add("");
+								bigos.Add("");
 
-								g10.Add("");
-								g9.Add("");
+								so_titles.Add("");
+								big_titles.Add("");
 
-								g12.Add("");
-								g11.Add("");
+								sigis.Add("");
+								subj_names.Add("");
 
-								g13.Add("");
-								g14.Add("");
+								mmdds.Add("");
+								sp_ts.Add("");
 							}
 
 
@@ -793,19 +781,17 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 						for (int i2 = 1; i2 < 50; i2++)
 						{
-							if (i2 * 38 > g2.Count)
+							if (i2 * 38 > dates.Count)
 							{
 								lo = i2;
 								break;
 							}
 						}
 						int kofix = 68742;
-						int loll;
-
-						loll = (g2.Count + 1) / lo;
+						int loll = (dates.Count + 1) / lo;
 						int gffe = 0;
 
-						if (lo > 1 && ((g2.Count + 1) % lo) > 0)
+						if (lo > 1 && ((dates.Count + 1) % lo) > 0)
 						{
 							gffe = 1;
 						}
@@ -816,9 +802,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						{
 							rowheight = 4000;
 						}
-						string sdfdf;
-
-						sdfdf = rowheight.ToString();
+						string row_height_str = rowheight.ToString();
 
 						if ((hakgi == 0 || hakgi == 1) || (i != 0))
 						{
@@ -837,7 +821,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						sb111.Replace("レ학교", user_school[0] + " " + user_school[1]);
 						
 						
-						sb111.Replace("レ높", sdfdf);
+						sb111.Replace("レ높", row_height_str);
 
 						
 						if (subj_full == "창체")
@@ -875,7 +859,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 						int rowcount = 2;
 
-						for (int j = 0; j < g2.Count; j++)
+						for (int j = 0; j < dates.Count; j++)
 						{
 							rowcount++;
 
@@ -888,22 +872,22 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                                 sb111.Append(cell1);
 							}
 
-							if (g15[j] == "0")
+							if (big_title_spans[j] == "0")
 							{
 								sb111.Replace(cellweek, "");
 							}
 							else
 							{
-								sb111.Replace("レ로스팬주", g15[j]);
+								sb111.Replace("レ로스팬주", big_title_spans[j]);
 							}
 
-							if (g16[j] == "0")
+							if (so_title_spans[j] == "0")
 							{
 								sb111.Replace(celldan, "");
 							}
 							else
 							{
-								sb111.Replace("レ로스팬단", g16[j]);
+								sb111.Replace("レ로스팬단", so_title_spans[j]);
 							}
 
 							sb111.Replace("レ로스팬단", "1");
@@ -913,48 +897,48 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							{
 								if (!bang_mode)
 								{
-									int test_int = int.Parse(g1[j]);
+									int test_int = int.Parse(weeks[j]);
                                 }
 								else
 								{
-									int test_int = int.Parse(g1[j]);
+									int test_int = int.Parse(weeks[j]);
 								}
 							}
 
-							sb111.Replace("レ주1", g_siilsu.get_text(g9[j]));
-							sb111.Replace("レ날", g_siilsu.get_text(g10[j]));
+							sb111.Replace("レ주1", g_siilsu.get_text(big_titles[j]));
+							sb111.Replace("レ날", g_siilsu.get_text(so_titles[j]));
 
-							sb111.Replace("レ요", g11[j]);
-							sb111.Replace("レ학", g_siilsu.get_text(g5[j]));
+							sb111.Replace("レ요", subj_names[j]);
+							sb111.Replace("レ학", g_siilsu.get_text(topics[j]));
 
 							if (bigoj == bigo_joung.b_sigi)
 							{
-								sb111.Replace("レ템", g_siilsu.get_text(g12[j]));
+								sb111.Replace("レ템", g_siilsu.get_text(sigis[j]));
 
 							}
 							else if (bigoj == bigo_joung.b_chasi)
 							{
-								sb111.Replace("レ템", g_siilsu.get_text(g6[j]));
+								sb111.Replace("レ템", g_siilsu.get_text(chasis[j]));
 							}
 							else if (bigoj == bigo_joung.b_mmdd)
 							{
-								sb111.Replace("レ템", g_siilsu.get_text(g13[j]));
+								sb111.Replace("レ템", g_siilsu.get_text(mmdds[j]));
 							}
 							else if (bigoj == bigo_joung.b_page)
 							{
-								sb111.Replace("レ템", g_siilsu.get_text(g7[j]));
+								sb111.Replace("レ템", g_siilsu.get_text(pages[j]));
 							}
 							else if (bigoj == bigo_joung.b_jujaea)
 							{
-								sb111.Replace("レ템", g_siilsu.get_text(g14[j]));
+								sb111.Replace("レ템", g_siilsu.get_text(sp_ts[j]));
 							}
 							else
 							{
-								sb111.Replace("レ템", g_siilsu.get_text(g8[j]));
+								sb111.Replace("レ템", g_siilsu.get_text(bigos[j]));
 							}
 
 
-							sb111.Replace("レ높", sdfdf);
+							sb111.Replace("レ높", row_height_str);
 							sb111.Replace("レ로에", rowcount.ToString());
 							sb.Append(sb111);
 							sb111.Remove(0, sb111.Length);
@@ -965,7 +949,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						
 						string ss3 = @"▶";
 						
-						foreach(string s121 in g11)
+						foreach(string s121 in subj_names)
 						{
 							string s13 = g_siilsu.fix_subjsave(s121);
 
@@ -990,9 +974,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 						rowcount++;
 						sb111.Append(cell3);
-						sb111.Replace("レ템", "▶ 2학기 총 시수: " + g2.Count + "시간   " + ss3);
+						sb111.Replace("レ템", "▶ 2학기 총 시수: " + dates.Count + "시간   " + ss3);
 						
-						sb111.Replace("レ높", sdfdf);
+						sb111.Replace("レ높", row_height_str);
 						sb111.Replace("レ로에", rowcount.ToString());
 						sb.Append(sb111);
 						sb111.Remove(0, sb111.Length);
