@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Data.OleDb;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using inicls;
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {
@@ -25,65 +29,65 @@ public partial class Form1 : Form
             w_chasi = false;
         }
 
-        dravalio.schoolmaster.g_siilsu_get.Form1 f_gsilsu = new dravalio.schoolmaster.g_siilsu_get.Form1(1);
+        g_siilsu_get.Form1 f_gsilsu = new g_siilsu_get.Form1(1);
 
         bool bangno = false;
-        if (inicls.IniControl.getIni(".\\sett.ini", "set", "bangno") == "1")
+        if (IniControl.getIni(".\\sett.ini", "set", "bangno") == "1")
         {
             bangno = true; f_gsilsu.conv_bangsisu();
         }
 
-        List<string> aweekts_dag = new List<string>(150);
-        List<string> scts_dag   = new List<string>(150);
-        List<string> hs3s_dag   = new List<string>(150);
-        List<string> wchasis_dag = new List<string>(150);
-        List<string> ssub_dag   = new List<string>(150);
-        List<string> scgs_dag   = new List<string>(150);
-        List<string> eachscores_dag = new List<string>(150);
-        List<string> longnames_dag   = new List<string>(150);
-        List<string> big_titles_dag    = new List<string>(150);
-        List<string> toopics_dag= new List<string>(150);
-        List<string> subjs_daeds = new List<string>(150);
-        List<string> sigis_dag = new List<string>(150);
-        List<string> sigis_dng_dag = new List<string>(150);
-        List<string> w_ssubs_dag = new List<string>(150);
-        List<string> spt_dag = new List<string>(150);
-        List<string> justos_dag      = new List<string>(150);
-        List<string> teq_selfs_dag           = new List<string>(150);
+        List<string> weeks = new List<string>(150);
+        List<string> dates   = new List<string>(150);
+        List<string> days   = new List<string>(150);
+        List<string> units = new List<string>(150);
+        List<string> topics   = new List<string>(150);
+        List<string> chasis   = new List<string>(150);
+        List<string> pages = new List<string>(150);
+        List<string> bigos   = new List<string>(150);
+        List<string> big_titles    = new List<string>(150);
+        List<string> so_titles= new List<string>(150);
+        List<string> subj_names = new List<string>(150);
+        List<string> sigis = new List<string>(150);
+        List<string> mmdds = new List<string>(150);
+        List<string> w_ssubs = new List<string>(150);
+        List<string> sp_ts = new List<string>(150);
+        List<string> so_title_spans      = new List<string>(150);
+        List<string> unit_spans           = new List<string>(150);
 
 
         string sqm1 = @"'창', '자', '동', '봉', '진', '안'";
 
-        List<string> teq_selfs_1st = new List<string>();
+        List<string> changche_areas = new List<string>();
 
         if (w_chasics == null)
         {
             for (int i = 0; i < chasets.Count; i++)
             {
-                teq_selfs_1st.Add(sqm1);
+                changche_areas.Add(sqm1);
             }
         }
         else
         {
             foreach (string sh1 in w_chasics)
             {
-                teq_selfs_1st.Add ("'" + sh1 + "'");
+                changche_areas.Add ("'" + sh1 + "'");
             }
-            if (teq_selfs_1st.Count != chasets.Count)
+            if (changche_areas.Count != chasets.Count)
             { MessageBox.Show("창체세부영역 오류! 과목수를 창체 세부영역과 같이 만드세요."); return; }
         }
 
 
-        string ayear = inicls.IniControl.getIni(".\\usd.ini", "login", "ayear");
+        string ayear = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
         string dbpath1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
         string dbpath2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
 
 
-        System.Data.OleDb.OleDbConnection conn1 = new System.Data.OleDb.OleDbConnection(dbpath1);
+        OleDbConnection conn1 = new OleDbConnection(dbpath1);
         conn1.Open();
 
-        System.Data.OleDb.OleDbConnection con_n = new System.Data.OleDb.OleDbConnection(dbpath2);
+        OleDbConnection con_n = new OleDbConnection(dbpath2);
         con_n.Open();
 
         // 대체로 쓰는 파일 넣기
@@ -103,16 +107,16 @@ public partial class Form1 : Form
                                     "ParaShape=\"1\" Style=\"0\"><TEXT CharShape=\"1\">";
 
         // 상단 시작 부분 넣어주기
-        string[] ico = inicls.IniControl.getIni(".\\usd.ini", "login", "user").Split('_');
-        string aname = inicls.IniControl.getIni(".\\usd.ini", "login", "aname");
-        string o_ayear = inicls.IniControl.getIni(".\\inis.ini", "ayear", "ayear");
+        string[] ico = IniControl.getIni(".\\usd.ini", "login", "user").Split('_');
+        string aname = IniControl.getIni(".\\usd.ini", "login", "aname");
+        string o_ayear = IniControl.getIni(".\\inis.ini", "ayear", "ayear");
 
         int ccnt = 0;//총 시수
 
         hml.Append(f_gsilsu.get_fromfile(dirpath + "1pre"));
 
         // 폰트 교체하기
-        string[] fonts = inicls.IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
+        string[] fonts = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
         hml.Replace("レ폰트1", fonts[4]);
         hml.Replace("レ폰트2", fonts[0]);
         hml.Replace("レ폰트3", fonts[3]);
@@ -133,61 +137,60 @@ public partial class Form1 : Form
             string chaset = chasets[0][0].ToString(); // 첫 글자를 테이블명으로 사용
             string hkg      = hakgi[d];   //마지막에 reverse 하지 않고 처리함.
 
-            System.Data.OleDb.OleDbConnection con;
+            OleDbConnection con;
             if (hkg == "1") {con = conn1;} else {con = con_n;}
 
 
             // 시수요, 주제외 구분요, 실제 영역 불러오기
-            subjs_daeds.Clear(); scgs_dag.Clear(); scts_dag.Clear(); hs3s_dag.Clear(); eachscores_dag.Clear();
-            longnames_dag.Clear(); teq_selfs_dag.Clear(); big_titles_dag.Clear(); justos_dag.Clear(); toopics_dag.Clear();
-            ssub_dag.Clear(); wchasis_dag.Clear(); aweekts_dag.Clear(); w_ssubs_dag.Clear();
-            spt_dag.Clear();sigis_dag.Clear();sigis_dng_dag.Clear();
+            subj_names.Clear(); chasis.Clear(); dates.Clear(); days.Clear(); pages.Clear();
+            bigos.Clear(); unit_spans.Clear(); big_titles.Clear(); so_title_spans.Clear(); so_titles.Clear();
+            topics.Clear(); units.Clear(); weeks.Clear(); w_ssubs.Clear();
+            sp_ts.Clear();sigis.Clear();mmdds.Clear();
 
-            System.Data.OleDb.OleDbCommand cmd1 = new System.Data.OleDb.OleDbCommand("Select sdan, ssub, scs, sct, sgs"
+            OleDbCommand cmd1 = new OleDbCommand("Select sdan, ssub, scs, sct, sgs"
                                                                                     + ", stjun, subj, so_title, mmdd, yuil, gyosi, big_title, sigi, w_ssub, aweekt, w_chasi, sp_t"
                                                                                     + " From " + chaset + " where ano = ? order by sgno", con);
             cmd1.Parameters.AddWithValue("?", e);
 
-            System.Data.OleDb.OleDbDataReader r1 = cmd1.ExecuteReader();
+            OleDbDataReader r1 = cmd1.ExecuteReader();
 
             while (r1.Read())
             {
                 // 비고 샐정
 
-                if (r1[1].ToString() != "") { ssub_dag.Add(r1[1].ToString()); } else { ssub_dag.Add("-담임 재량-"); }
+                if (r1[1].ToString() != "") { topics.Add(r1[1].ToString()); } else { topics.Add("-담임 재량-"); }
 
-                scgs_dag.Add(r1[2].ToString() + "/" + r1[3].ToString());
-                longnames_dag.Add(r1[5].ToString());
+                chasis.Add(r1[2].ToString() + "/" + r1[3].ToString());
+                bigos.Add(r1[5].ToString());
 
-                if (w_chasi) { wchasis_dag.Add(r1[0].ToString() + r1[15].ToString()); }
-                else { wchasis_dag.Add(r1[0].ToString()); }
+                if (w_chasi) { units.Add(r1[0].ToString() + r1[15].ToString()); }
+                else { units.Add(r1[0].ToString()); }
 
 
 
-                if (ischangche(r1[6].ToString())) { eachscores_dag.Add(""); } else { eachscores_dag.Add(r1[4].ToString()); }
+                if (ischangche(r1[6].ToString())) { pages.Add(""); } else { pages.Add(r1[4].ToString()); }
 
-                string changname = dravalio.schoolmaster.smhamsu.Class1.convert_tolongname(r1[6].ToString());
-                subjs_daeds.Add(changname);
+                subj_names.Add(smhamsu.Class1.convert_tolongname(r1[6].ToString()));
 
                 // 비고에 주제 넣거나, 시기 넣기
-                sigis_dag.Add(r1[12].ToString());
-                big_titles_dag.Add(r1[11].ToString());
-                toopics_dag.Add(r1[7].ToString());
-                w_ssubs_dag.Add(r1[13].ToString());
+                sigis.Add(r1[12].ToString());
+                big_titles.Add(r1[11].ToString());
+                so_titles.Add(r1[7].ToString());
+                w_ssubs.Add(r1[13].ToString());
 
                 string bigo_mmdd = r1[8].ToString() + "(" + r1[9].ToString() + ")-" + r1[10].ToString();
-                spt_dag.Add(r1[16].ToString());
+                sp_ts.Add(r1[16].ToString());
 
-                sigis_dng_dag.Add(bigo_mmdd);
+                mmdds.Add(bigo_mmdd);
 
-                aweekts_dag.Add(r1[14].ToString());
+                weeks.Add(r1[14].ToString());
 
-                scts_dag.Add(r1[8].ToString());
-                hs3s_dag.Add(r1[9].ToString());
+                dates.Add(r1[8].ToString());
+                days.Add(r1[9].ToString());
             }
             r1.Close();
 
-            if (scts_dag.Count != 0)
+            if (dates.Count != 0)
             {
                 // 대단원
                 string big_title = "";
@@ -195,8 +198,8 @@ public partial class Form1 : Form
 
 
                 // 대단원의 주제 가져오기
-                System.Data.OleDb.OleDbCommand cmd2
-                                    = new System.Data.OleDb.OleDbCommand("Select bigo, big_title From tong" 
+                OleDbCommand cmd2
+                                    = new OleDbCommand("Select bigo, big_title From tong" 
                                                             + " where ano = ?", con);
                 cmd2.Parameters.AddWithValue("?", e);
                 r1 = cmd2.ExecuteReader();
@@ -211,62 +214,62 @@ public partial class Form1 : Form
                   }
                 r1.Close();
 
-                int cndif = wchasis_dag.Count - scts_dag.Count;
+                int cndif = units.Count - dates.Count;
 
                 if (cndif > 0)
                 {
-                    wchasis_dag.RemoveRange(scts_dag.Count, cndif);
+                    units.RemoveRange(dates.Count, cndif);
 
                 }
 
                 int rcount = 1; string strbase = "レ";
 
-                for (int i = toopics_dag.Count - 1; i >= 0; i--)
+                for (int i = so_titles.Count - 1; i >= 0; i--)
                 {
 
                     if (strbase != "レ")
                     {
-                        if (toopics_dag[i] == strbase)
+                        if (so_titles[i] == strbase)
                         {
-                            justos_dag.Add("0"); rcount = rcount + 1;
+                            so_title_spans.Add("0"); rcount = rcount + 1;
                         }
                         else
                         {
-                            justos_dag.Add(rcount.ToString()); rcount = 1;
-                            strbase = toopics_dag[i];
+                            so_title_spans.Add(rcount.ToString()); rcount = 1;
+                            strbase = so_titles[i];
                         }
                     }
-                    else { strbase = toopics_dag[i]; }
+                    else { strbase = so_titles[i]; }
                 }
 
-                if (strbase != "レ") { justos_dag.Add(rcount.ToString()); }
+                if (strbase != "レ") { so_title_spans.Add(rcount.ToString()); }
 
-                justos_dag.Reverse();
+                so_title_spans.Reverse();
 
                 if (danwon)
                 {
                     rcount = 1; strbase = "レ";
 
-                    for (int i = wchasis_dag.Count - 1; i >= 0; i--)
+                    for (int i = units.Count - 1; i >= 0; i--)
                     {
                         if (strbase != "レ")
                         {
-                            if (wchasis_dag[i] == strbase)
+                            if (units[i] == strbase)
                             {
-                                teq_selfs_dag.Add("0"); rcount = rcount + 1;
+                                unit_spans.Add("0"); rcount = rcount + 1;
                             }
                             else
                             {
-                                teq_selfs_dag.Add(rcount.ToString()); rcount = 1;
-                                strbase = wchasis_dag[i];
+                                unit_spans.Add(rcount.ToString()); rcount = 1;
+                                strbase = units[i];
                             }
                         }
-                        else { strbase = wchasis_dag[i]; }
+                        else { strbase = units[i]; }
                     }
 
-                    if (strbase != "レ") { teq_selfs_dag.Add(rcount.ToString()); }
+                    if (strbase != "レ") { unit_spans.Add(rcount.ToString()); }
 
-                    teq_selfs_dag.Reverse();
+                    unit_spans.Reverse();
                 }
 
 
@@ -278,12 +281,12 @@ public partial class Form1 : Form
                     cndif = -1 * cndif;
                     for (int i = 0; i < cndif; i++)
                     {
-                        teq_selfs_dag.Add("1");
-                        wchasis_dag.Add("학기말 총정리"); ssub_dag.Add("한 학기 동안 배운 내용 총정리하기");
-                        scgs_dag.Add("1/1"); eachscores_dag.Add("");
-                        longnames_dag.Add(""); big_titles_dag.Add(""); spt_dag.Add("");
-                        subjs_daeds.Add(""); sigis_dag.Add(""); toopics_dag.Add("");
-                        sigis_dng_dag.Add(""); w_ssubs_dag.Add("");
+                        unit_spans.Add("1");
+                        units.Add("학기말 총정리"); topics.Add("한 학기 동안 배운 내용 총정리하기");
+                        chasis.Add("1/1"); pages.Add("");
+                        bigos.Add(""); big_titles.Add(""); sp_ts.Add("");
+                        subj_names.Add(""); sigis.Add(""); so_titles.Add("");
+                        mmdds.Add(""); w_ssubs.Add("");
                     }
 
                 }
@@ -299,7 +302,7 @@ public partial class Form1 : Form
                 
                 int h_big1 =  f_gsilsu.get_boxlines(text_b, 622, measfont);
 
-                int wzubun = weekl * (scts_dag.Count + 1 + 1);
+                int wzubun = weekl * (dates.Count + 1 + 1);
 
                 int h_bigo = h_nojse + h_big1 * 1200;
                 int wzubun2 = wzubun + h_bigo;
@@ -309,7 +312,7 @@ public partial class Form1 : Form
 
                 if (tnuiW > 100)
                 {
-                    int hd = 3 + scts_dag.Count;
+                    int hd = 3 + dates.Count;
                     wextra = tnuiW / hd;
                 }
 
@@ -335,7 +338,7 @@ public partial class Form1 : Form
                 string temphakgi = "◆" + ico[0] + " " + hkg + "학기";
                 
                 sb.Replace("レ학년", temphakgi);
-                sb.Replace("レ학교", f_gsilsu.get_text("<학습시기: " + sigis_dag[0] + ">"));
+                sb.Replace("レ학교", f_gsilsu.get_text("<학습시기: " + sigis[0] + ">"));
 
                 if (bigoj == bigo_joung.b_chasi) { sb.Replace("비 고", "차시"); }
                 else if (bigoj == bigo_joung.b_mmdd) { sb.Replace("비 고", "날짜"); }
@@ -356,39 +359,39 @@ public partial class Form1 : Form
 
 
                 int line = 4;
-                for (int c = 0; c < scts_dag.Count; c++)
+                for (int c = 0; c < dates.Count; c++)
                 {
                     line = line + 1;
 
                     if (c != 0) { sb.Append(row_nojuae); } else { sb.Append(row); }
 
 
-                    if (justos_dag[c] == "0") { sb.Replace(cl_subj, ""); }
-                    else { sb.Replace("レ로스팬주", justos_dag[c]); }
+                    if (so_title_spans[c] == "0") { sb.Replace(cl_subj, ""); }
+                    else { sb.Replace("レ로스팬주", so_title_spans[c]); }
 
                     if (danwon)
                     {
-                        if (teq_selfs_dag[c] == "0")
+                        if (unit_spans[c] == "0")
                         { sb.Replace(cl_nonjae, ""); }
-                        else { sb.Replace("レ로스팬단", teq_selfs_dag[c]); }
+                        else { sb.Replace("レ로스팬단", unit_spans[c]); }
                     }
 
                     sb.Replace("レ로스팬단", "1");
                     sb.Replace("レ로스팬주", "1");
 
-                    sb.Replace("レ주1", f_gsilsu.get_text(big_titles_dag[c]));
-                    sb.Replace("レ날", f_gsilsu.get_text(toopics_dag[c]));
-                    sb.Replace("レ요", subjs_daeds[c]);
-                    sb.Replace("レ학", f_gsilsu.get_text(ssub_dag[c]));
-                    if (danwon) { sb.Replace("レ전", f_gsilsu.get_text(wchasis_dag[c])); }
-                    else { sb.Replace("レ전", f_gsilsu.get_text(w_ssubs_dag[c])); }
+                    sb.Replace("レ주1", f_gsilsu.get_text(big_titles[c]));
+                    sb.Replace("レ날", f_gsilsu.get_text(so_titles[c]));
+                    sb.Replace("レ요", subj_names[c]);
+                    sb.Replace("レ학", f_gsilsu.get_text(topics[c]));
+                    if (danwon) { sb.Replace("レ전", f_gsilsu.get_text(units[c])); }
+                    else { sb.Replace("レ전", f_gsilsu.get_text(w_ssubs[c])); }
 
-                    if (bigoj == bigo_joung.b_sigi) { sb.Replace("レ템", f_gsilsu.get_text(sigis_dag[c])); }
-                    else if (bigoj == bigo_joung.b_chasi) { sb.Replace("レ템", f_gsilsu. get_text(scgs_dag[c])); }
-                    else if (bigoj == bigo_joung.b_mmdd) { sb.Replace("レ템", f_gsilsu.get_text(sigis_dng_dag[c])); }
-                    else if (bigoj == bigo_joung.b_page) { sb.Replace("レ템", f_gsilsu.get_text(eachscores_dag[c])); }
-                    else if (bigoj == bigo_joung.b_jujaea) { sb.Replace("レ템", f_gsilsu.get_text(spt_dag[c])); }
-                    else  { sb.Replace("レ템", f_gsilsu.get_text(longnames_dag[c])); }
+                    if (bigoj == bigo_joung.b_sigi) { sb.Replace("レ템", f_gsilsu.get_text(sigis[c])); }
+                    else if (bigoj == bigo_joung.b_chasi) { sb.Replace("レ템", f_gsilsu. get_text(chasis[c])); }
+                    else if (bigoj == bigo_joung.b_mmdd) { sb.Replace("レ템", f_gsilsu.get_text(mmdds[c])); }
+                    else if (bigoj == bigo_joung.b_page) { sb.Replace("レ템", f_gsilsu.get_text(pages[c])); }
+                    else if (bigoj == bigo_joung.b_jujaea) { sb.Replace("レ템", f_gsilsu.get_text(sp_ts[c])); }
+                    else  { sb.Replace("レ템", f_gsilsu.get_text(bigos[c])); }
 
                     sb.Replace("レ높", weekWr);
                     sb.Replace("レ로에", line.ToString());
@@ -403,7 +406,7 @@ public partial class Form1 : Form
 
                 string hanj_hap = "▶";
 
-                foreach (string tson in subjs_daeds)
+                foreach (string tson in subj_names)
                 {
                     string tson2 = f_gsilsu.fix_subjsave(tson);
 
@@ -430,7 +433,7 @@ public partial class Form1 : Form
                 line = line + 1;
                 sb.Append(colwez);
 
-                ccnt = scts_dag.Count;
+                ccnt = dates.Count;
                 sb.Replace("レ템", "▶총 시수: " + ccnt + "시간   " + hanj_hap);
                 sb.Replace("レ높", weekWr);
                 sb.Replace("レ로에", line.ToString());
@@ -456,11 +459,11 @@ public partial class Form1 : Form
         if (firstdaejujae == "") { firstdaejujae = "주제통합프로젝트"; }
         filename = firstdaejujae;
 
-        System.IO.StreamWriter sw1 = new System.IO.StreamWriter(".\\hwp\\" + filename + ".hwp");
+        StreamWriter sw1 = new StreamWriter(".\\hwp\\" + filename + ".hwp");
         sw1.Write(hml);
         sw1.Close();
 
-        System.Diagnostics.Process.Start(".\\hwp\\" + filename + ".hwp");
+        Process.Start(".\\hwp\\" + filename + ".hwp");
     }
 
 }
