@@ -216,16 +216,15 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
             w_ssub.Add(rd[12].ToString());
             w_chasi.Add(rd[13].ToString());
             so_title.Add(rd[7].ToString());
-            string aad = rd[8].ToString() + "(" + rd[9].ToString() + ")";
-            mmdd.Add(aad);
+            mmdd.Add(rd[8].ToString() + "(" + rd[9].ToString() + ")");
             stjun.Add(rd[15].ToString());
           }
           rd.Close();
-          int kkk1 = _sdan.Count - _adate.Count;
+          int extra_units = _sdan.Count - _adate.Count;
 
-          if (kkk1 > 0) {
-            _sdan.RemoveRange(_adate.Count, kkk1);
-            subj.RemoveRange(_adate.Count, kkk1);
+          if (extra_units > 0) {
+            _sdan.RemoveRange(_adate.Count, extra_units);
+            subj.RemoveRange(_adate.Count, extra_units);
           }
           tot3 = 1;
           string texttemp = "ㄲ";
@@ -248,9 +247,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
             gg.Add(tot3.ToString());
           }
           gg.Reverse();
-          if (kkk1 < 0) {
-            kkk1 = -1 * kkk1;
-            for (int i = 0; i < kkk1; i++) {
+          if (extra_units < 0) {
+            extra_units = -1 * extra_units;
+            for (int i = 0; i < extra_units; i++) {
               _asweekt.Add("1");
               _sdan.Add("학기말 총정리");
               _ssub.Add("한 학기 동안 배운 내용 총정리하기");
@@ -356,29 +355,28 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
 
           List<string> subj_Unique = new List<string>(12);
           List<int> subj_Cnt = new List<int>(12);
-          string subJJJ = "▶";
+          string subj_summary = "▶";
           foreach (string ess in subj) {
 
-            string qqq = frm1.fix_subjsave(ess);
-            if (subj_Unique.Contains(qqq)) {
-              subj_Cnt[subj_Unique.IndexOf(qqq)]++;
+            string subj_save = frm1.fix_subjsave(ess);
+            if (subj_Unique.Contains(subj_save)) {
+              subj_Cnt[subj_Unique.IndexOf(subj_save)]++;
             } else {
-              subj_Unique.Add(qqq);
+              subj_Unique.Add(subj_save);
               subj_Cnt.Add(1);
             }
           }
           for (int i = 0; i < subj_Unique.Count; i++) {
-            subJJJ += subj_Unique[i] + "(" + subj_Cnt[i].ToString() + ")" + ", ";
+            subj_summary += subj_Unique[i] + "(" + subj_Cnt[i].ToString() + ")" + ", ";
           }
-          subJJJ = subJJJ.Trim().TrimEnd(',');
+          subj_summary = subj_summary.Trim().TrimEnd(',');
 
 
 
 
           ehwcount++;
           sb4work.Append(s3row3);
-          int asfsfaf = _adate.Count;
-          sb4work.Replace("ㄲ템", "▶ 1학기 총 시수: " + asfsfaf.ToString() + "시간" + "   " + subJJJ);
+          sb4work.Replace("ㄲ템", "▶ 1학기 총 시수: " + _adate.Count.ToString() + "시간" + "   " + subj_summary);
           sb4work.Replace("ㄲ높", tablehigh3);
           sb4work.Replace("ㄲ로에", ehwcount.ToString());
           sb3save.Append(sb4work);
@@ -465,16 +463,15 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
             w_ssub.Add(rd[12].ToString());
             w_chasi.Add(rd[13].ToString());
             so_title.Add(rd[7].ToString());
-            string aad = rd[8].ToString() + "(" + rd[9].ToString() + ")";
-            mmdd.Add(aad);
+            mmdd.Add(rd[8].ToString() + "(" + rd[9].ToString() + ")");
             stjun.Add(rd[15].ToString());
           }
           rd.Close();
-          int kkk1 = _sdan.Count - _adate.Count;
+          int extra_units = _sdan.Count - _adate.Count;
 
-          if (kkk1 > 0) {
-            _sdan.RemoveRange(_adate.Count, kkk1);
-            subj.RemoveRange(_adate.Count, kkk1);
+          if (extra_units > 0) {
+            _sdan.RemoveRange(_adate.Count, extra_units);
+            subj.RemoveRange(_adate.Count, extra_units);
           }
 
 
@@ -501,9 +498,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
           gg.Reverse();
 
 
-          if (kkk1 < 0) {
-            kkk1 = -1 * kkk1;
-            for (int i = 0; i < kkk1; i++) {
+          if (extra_units < 0) {
+            extra_units = -1 * extra_units;
+            for (int i = 0; i < extra_units; i++) {
               _asweekt.Add("1");
               _sdan.Add("학기말 총정리");
               _ssub.Add("한 학기 동안 배운 내용 총정리하기");
@@ -624,26 +621,25 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
 
           List<string> subj_Unique = new List<string>(12);
           List<int> subj_Cnt = new List<int>(12);
-          string subJJJ = "▶";
+          string subj_summary = "▶";
           foreach (string ess in subj) {
-            string qqq = frm1.fix_subjsave(ess);
-            if (subj_Unique.Contains(qqq)) {
-              subj_Cnt[subj_Unique.IndexOf(qqq)]++;
+            string subj_save = frm1.fix_subjsave(ess);
+            if (subj_Unique.Contains(subj_save)) {
+              subj_Cnt[subj_Unique.IndexOf(subj_save)]++;
             } else {
-              subj_Unique.Add(qqq);
+              subj_Unique.Add(subj_save);
               subj_Cnt.Add(1);
             }
           }
           for (int i = 0; i < subj_Unique.Count; i++) {
-            subJJJ += subj_Unique[i] + "(" + subj_Cnt[i].ToString() + ")" + ", ";
+            subj_summary += subj_Unique[i] + "(" + subj_Cnt[i].ToString() + ")" + ", ";
           }
-          subJJJ = subJJJ.Trim().TrimEnd(',');
+          subj_summary = subj_summary.Trim().TrimEnd(',');
 
 
           ehwcount++;
           sb4work.Append(s3row3);
-          int asfsfaf = _adate.Count;
-          sb4work.Replace("ㄲ템", "▶ 2학기 총 시수: " + asfsfaf.ToString() + "시간" + "   " + subJJJ);
+          sb4work.Replace("ㄲ템", "▶ 2학기 총 시수: " + _adate.Count.ToString() + "시간" + "   " + subj_summary);
           sb4work.Replace("ㄲ높", tablehigh3);
           sb4work.Replace("ㄲ로에", ehwcount.ToString());
           sb3save.Append(sb4work);
