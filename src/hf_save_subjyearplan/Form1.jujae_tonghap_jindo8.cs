@@ -14,18 +14,18 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 	{
 		public void save_jujae_tonghap_jindo8(int hakgi, bigo_joung bigoj, bool w_chasii)
 		{
-			List<string> tjawyear = new List<string>(1);
-			tjawyear.Add("주");
+			List<string> subjlist = new List<string>(1);
+			subjlist.Add("주");
 			string[] kk = null;
 
-			bool cha_z = w_chasii;
+			bool w_chasi = w_chasii;
 
 			dravalio.schoolmaster.g_siilsu_get.Form1 g_siilsu_get = new dravalio.schoolmaster.g_siilsu_get.Form1(1);
 
-			bool newhopa = false;
+			bool isbangno = false;
 			if (IniControl.getIni(".\\sett.ini", "set", "bangno") == "1")
 			{
-				newhopa = true;
+				isbangno = true;
 				g_siilsu_get.conv_bangsisu();
 			}
 
@@ -50,7 +50,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 			List<string> y_spt = new List<string>(150);
 			List<string> y_extra = new List<string>(150);
 
-			List<int> yyy_s_row = new List<int>(20);
+			List<int> event_stop = new List<int>(20);
 			List<string> y_w_ssub = new List<string>(150);
 			List<string> y_w_chasi = new List<string>(150);
 			List<string> y_w_nae = new List<string>(40);
@@ -59,7 +59,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 			List<string> ssub = new List<string>();
 			if (kk == null)
 			{
-				for (int inc = 0; inc < tjawyear.Count; inc++)
+				for (int inc = 0; inc < subjlist.Count; inc++)
 				{
 					ssub.Add(changche_ssub);
 				}
@@ -70,7 +70,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				{
 					ssub.Add("'" + jjj + "'");
 				}
-				if (ssub.Count != tjawyear.Count)
+				if (ssub.Count != subjlist.Count)
 				{
 					MessageBox.Show("창체세부영역 오류! 과목수를 창체 세부영역과 같이 만드세요.");
 					return;
@@ -99,10 +99,10 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 			int wknum = Int32.Parse(reader[1].ToString());
 			reader.Close();
 
-			bool skipa = true;
+			bool st2week = true;
 			if (IniControl.getIni(".\\sett.ini", "set", "st2week") != "1")
 			{
-				skipa = false;
+				st2week = false;
 			}
 			else
 			{
@@ -130,20 +130,20 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 			int jujainum = 0;
 
 			head_all.Append(g_siilsu_get.get_fromfile(prt_db_path + "1pre"));
-			string[] fff = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
-			head_all.Replace("□폰트1", fff[4]);
-			head_all.Replace("□폰트2", fff[0]);
-			head_all.Replace("□폰트3", fff[3]);
-			head_all.Replace("□폰트4", fff[2]);
-			head_all.Replace("□폰트5", fff[1]);
-			head_all.Replace("□배경색1", fff[5]);
+			string[] gfont = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
+			head_all.Replace("□폰트1", gfont[4]);
+			head_all.Replace("□폰트2", gfont[0]);
+			head_all.Replace("□폰트3", gfont[3]);
+			head_all.Replace("□폰트4", gfont[2]);
+			head_all.Replace("□폰트5", gfont[1]);
+			head_all.Replace("□배경색1", gfont[5]);
 
-			bool exist_jjj = false;
+			bool is_first = false;
 
 			#region ssub_convert jijak / all ========================================================
-			for (int allzz = 0; allzz < tjawyear.Count; allzz++)
+			for (int allzz = 0; allzz < subjlist.Count; allzz++)
 			{
-				char chat = tjawyear[allzz][0];
+				char chat = subjlist[allzz][0];
 				string ssubj = chat.ToString();
 				year_week.Clear();
 				year_day.Clear();
@@ -162,7 +162,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				y_sigi.Clear();
 				y_spt.Clear();
 				y_extra.Clear();
-				yyy_s_row.Clear();
+				event_stop.Clear();
 				y_w_ssub.Clear();
 				y_w_chasi.Clear();
 				y_w_nae.Clear();
@@ -197,7 +197,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						}
 						y_yes.Add(reader[2].ToString() + "/" + reader[3].ToString());
 						y_bigo.Add(reader[5].ToString());
-						if (cha_z)
+						if (w_chasi)
 						{
 							y_what.Add(reader[0].ToString() + reader[14].ToString());
 						}
@@ -334,9 +334,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					{
 						if (allzz != 0)
 						{
-							if (exist_jjj) head_all.Append(newpp);
+							if (is_first) head_all.Append(newpp);
 						}
-						exist_jjj = true;
+						is_first = true;
 						body_all.Append(tablehead);
 						body_all.Replace("□높", input_basic_height);
 						body_all.Replace("□교과지도계획", "주제 통합 교육과정 연간지도계획");
@@ -477,7 +477,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				y_sigi.Clear();
 				y_spt.Clear();
 				y_extra.Clear();
-				yyy_s_row.Clear();
+				event_stop.Clear();
 				y_w_ssub.Clear();
 				y_w_chasi.Clear();
 				y_w_nae.Clear();
@@ -521,7 +521,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						}
 						y_yes.Add(reader[2].ToString() + "/" + reader[3].ToString());
 						y_bigo.Add(reader[5].ToString());
-						if (cha_z)
+						if (w_chasi)
 						{
 							y_what.Add(reader[0].ToString() + reader[14].ToString());
 						}
@@ -645,9 +645,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 					if (allzz != 0 || hakgi == 0 || hakgi == 1)
 					{
-						if (exist_jjj) head_all.Append(newpp);
+						if (is_first) head_all.Append(newpp);
 					}
-					exist_jjj = true;
+					is_first = true;
 
 					body_all.Append(tablehead);
 					body_all.Replace("□교과지도계획", "주제 통합 교육과정 연간지도계획");
@@ -696,7 +696,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						}
 						body_all.Replace("□로스팬주", "1");
 
-						if (skipa)
+						if (st2week)
 						{
 							int nao1 = Int32.Parse(year_week[zz]);
 						}
