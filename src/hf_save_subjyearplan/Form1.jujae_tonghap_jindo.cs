@@ -1,5 +1,3 @@
-#region
-
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
@@ -9,8 +7,6 @@ using System.Text;
 using System.Windows.Forms;
 using inicls;
 using dravalio.schoolmaster.smhamsu;
-
-#endregion
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {

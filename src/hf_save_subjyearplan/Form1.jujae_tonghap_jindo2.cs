@@ -9,7 +9,7 @@ using inicls;
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {
-    public partial class Form1 : System.Windows.Forms.Form
+    public partial class Form1 : Form
     {
 		public void save_jujae_tonghap_jindo2(int hakgi,  bigo_joung bigoj)
 		{
@@ -112,7 +112,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				recheck1_file_conn2.Open();
 				
 
-				s1 = "Select st2, stw From time_table where u1 = \'" + "2" + "\'";
+				s1 = "Select st2, stw From time_table where u1 = '2'";
 				OleDbCommand year_table_db_cmd1 = new OleDbCommand(s1, year_table_db_conn);
 				dr1 = year_table_db_cmd1.ExecuteReader();
 				dr1.Read();
@@ -277,7 +277,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							{
 								if (big_titles[h] == szz1)
 								{
-									big_title_spans.Add(@"0");
+									big_title_spans.Add("0");
 									sdfd++;
 								}
 								else
@@ -309,7 +309,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							{
 								if (so_titles[h] == szz1)
 								{
-									so_title_spans.Add(@"0");
+									so_title_spans.Add("0");
 									sdfd++;
 								}
 								else
@@ -515,29 +515,29 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							List<string> so_ary1 = new List<string>(12);
 							List<int> so_count_ary1 = new List<int>(12);
 							
-							string ss3 = @"▶";
+							string subj_summary = "▶";
 							
 							foreach(string s121 in subj_names)
 							{
-								string s13 = g_siilsu.fix_subjsave(s121);
-								if (so_ary1.Contains(s13))
+								string subj_save = g_siilsu.fix_subjsave(s121);
+								if (so_ary1.Contains(subj_save))
 								{
-									so_count_ary1[so_ary1.IndexOf(s13)] += 1;
+									so_count_ary1[so_ary1.IndexOf(subj_save)] += 1;
 								}
 								else
 								{
-									so_ary1.Add(s13);
+									so_ary1.Add(subj_save);
 									so_count_ary1.Add(1);
 								}
 							}
 
 							for (int s1_2 = 0; s1_2 < so_ary1.Count; s1_2++)
 							{
-								ss3 += @"" + so_ary1[s1_2].ToString() + @"(" + so_count_ary1[s1_2].ToString() + @"), ";
+								subj_summary += so_ary1[s1_2] + "(" + so_count_ary1[s1_2].ToString() + "), ";
 							}
 
-							ss3 = ss3.Trim();
-							ss3 = ss3.TrimEnd(new char[1] { ',' });
+							subj_summary = subj_summary.Trim();
+							subj_summary = subj_summary.TrimEnd(new char[1] { ',' });
 
 							
 							rowcount++;
@@ -545,7 +545,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 							all_week = dates.Count;
 							
-							sb111.Replace("レ템", "▶ 1학기 총 시수: " + all_week.ToString() + "시간   " + ss3);
+							sb111.Replace("レ템", "▶ 1학기 총 시수: " + all_week.ToString() + "시간   " + subj_summary);
 
 							sb111.Replace("レ높", row_height_str);
 							sb111.Replace("レ로에", rowcount.ToString());
@@ -696,7 +696,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							{
 								if (big_titles[h] == szz1)
 								{
-									big_title_spans.Add(@"0");
+									big_title_spans.Add("0");
 									sdfd++;
 								}
 								else
@@ -727,7 +727,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 							{
 								if (so_titles[h] == szz1)
 								{
-									so_title_spans.Add(@"0");
+									so_title_spans.Add("0");
 									sdfd++;
 								}
 								else
@@ -947,34 +947,34 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						List<string> so_ary1 = new List<string>(12);
 						List<int> so_count_ary1 = new List<int>(12);
 						
-						string ss3 = @"▶";
+						string subj_summary = "▶";
 						
 						foreach(string s121 in subj_names)
 						{
-							string s13 = g_siilsu.fix_subjsave(s121);
+							string subj_save = g_siilsu.fix_subjsave(s121);
 
-							if (so_ary1.Contains(s13))
+							if (so_ary1.Contains(subj_save))
 							{
-								so_count_ary1[so_ary1.IndexOf(s13)] += 1;
+								so_count_ary1[so_ary1.IndexOf(subj_save)] += 1;
 							}
 							else
 							{
-								so_ary1.Add(s13);
+								so_ary1.Add(subj_save);
 								so_count_ary1.Add(1);
 							}
 						}
 
 						for (int s1_2 = 0; s1_2 < so_ary1.Count; s1_2++)
 						{
-							ss3 += @"" + so_ary1[s1_2].ToString() + @"(" + so_count_ary1[s1_2].ToString() + @"), ";
+							subj_summary += so_ary1[s1_2] + "(" + so_count_ary1[s1_2].ToString() + "), ";
 						}
 
-						ss3 = ss3.Trim();
-						ss3 = ss3.TrimEnd(new char[1] { ',' });
+						subj_summary = subj_summary.Trim();
+						subj_summary = subj_summary.TrimEnd(new char[1] { ',' });
 
 						rowcount++;
 						sb111.Append(cell3);
-						sb111.Replace("レ템", "▶ 2학기 총 시수: " + dates.Count + "시간   " + ss3);
+						sb111.Replace("レ템", "▶ 2학기 총 시수: " + dates.Count + "시간   " + subj_summary);
 						
 						sb111.Replace("レ높", row_height_str);
 						sb111.Replace("レ로에", rowcount.ToString());

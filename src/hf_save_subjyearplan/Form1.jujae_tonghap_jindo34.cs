@@ -5,7 +5,6 @@ using System.Data.OleDb;
 using System.Diagnostics;
 using System.Text;
 using System.Windows.Forms;
-using DataTable = System.Data.DataTable;
 using sm_han = dravalio.schoolmaster.smhamsu.Class1;
 using inicls;
 

@@ -11,7 +11,7 @@ using inicls;
 
 namespace dravalio.schoolmaster.hf_save_subjyearplan
 {
-    public partial class Form1 : System.Windows.Forms.Form
+    public partial class Form1 : Form
     {
 
         public void save_jujae_tonghap_jindo6(int hakgi, bigo_joung bigoj, bool w_chasii)
