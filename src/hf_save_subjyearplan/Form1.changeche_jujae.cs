@@ -60,34 +60,34 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             List<int> auchesiwon_size2 = new List<int>(20);
             List<string> onipyoji2 = new List<String>(150);
             List<string> weekday4 = new List<String>(150);
-            List<string> zzz = new List<string>(40);
-            string tapasdf = "'창', '자', '동', '봉', '진', '안'";
+            List<string> event_subj = new List<string>(40);
+            string changche_engsubj = "'창', '자', '동', '봉', '진', '안'";
 
-            List<string> tttt = new List<string>();
+            List<string> changche_areas = new List<string>();
             for (int i = 0; i < subject.Count; i++)
             {
-                tttt.Add(tapasdf);
+                changche_areas.Add(changche_engsubj);
             }
             
             string 년도정보 = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
-            OleDbConnection connT = new OleDbConnection(this.ConStr);
-            connT.Open();
-            OleDbConnection connTt = new OleDbConnection(this.ConStrsj1);
-            connTt.Open();
+            OleDbConnection conn = new OleDbConnection(this.ConStr);
+            conn.Open();
+            OleDbConnection connsj1 = new OleDbConnection(this.ConStrsj1);
+            connsj1.Open();
 
-            OleDbConnection connTttt = new OleDbConnection(this.ConStrsj2);
-            connTttt.Open();
+            OleDbConnection connsj2 = new OleDbConnection(this.ConStrsj2);
+            connsj2.Open();
 
             String sql;
 
             //2학기에 속해 있는 주
             sql = "Select st2, stw From time_table where u1 = '2'";
-            OleDbCommand ddd = new OleDbCommand(sql, connT);
+            OleDbCommand cmd = new OleDbCommand(sql, conn);
 
             OleDbDataReader myReader13;
             
-            myReader13 = ddd.ExecuteReader();
+            myReader13 = cmd.ExecuteReader();
             myReader13.Read();
             int stwchesi = Int32.Parse(myReader13[0].ToString()); //2학기 1주차
             int stwweek = Int32.Parse(myReader13[1].ToString());
@@ -125,18 +125,18 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             sb1.Append(gsg.get_fromfile(pfdbadr + "1pre"));
 
-            string[] mmmm = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
-            sb1.Replace("レ폰트1", mmmm[4]);
-            sb1.Replace("レ폰트2", mmmm[0]);
-            sb1.Replace("レ폰트3", mmmm[3]);
-            sb1.Replace("レ폰트4", mmmm[2]);
-            sb1.Replace("レ폰트5", mmmm[1]);
-            sb1.Replace("レ배경색1", mmmm[5]);
+            string[] gfont = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
+            sb1.Replace("レ폰트1", gfont[4]);
+            sb1.Replace("レ폰트2", gfont[0]);
+            sb1.Replace("レ폰트3", gfont[3]);
+            sb1.Replace("レ폰트4", gfont[2]);
+            sb1.Replace("レ폰트5", gfont[1]);
+            sb1.Replace("レ배경색1", gfont[5]);
 
             bool takt = false;
-            for (int ddddd = 0; ddddd < subject.Count; ddddd++)
+            for (int subj_locate = 0; subj_locate < subject.Count; subj_locate++)
             {
-                String subjectfirst = subject[ddddd][0].ToString();
+                String subjectfirst = subject[subj_locate][0].ToString();
 
                 auchesiwon.Clear();
                 weekday.Clear();
@@ -152,7 +152,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 auchesiwon_size2.Clear();
                 onipyoji2.Clear();
                 weekday4.Clear();
-                zzz.Clear();
+                event_subj.Clear();
 
                 if (likesort == true)
                 {
@@ -163,7 +163,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     sql = "Select sdan, ssub, scs, sct, sgs, sno, stjun From 창  where " + subject1 + " = ? order by sno";
                 }
 
-                OleDbCommand comm = new OleDbCommand(sql, connTt);
+                OleDbCommand comm = new OleDbCommand(sql, connsj1);
                 comm.Parameters.AddWithValue("@sortmall", sortparam);
                 OleDbDataReader myReader;
 
@@ -229,7 +229,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                 if (subjectfirst == "창")
                 {
-                    sql = "Select aweekt, adate, aday, ailsu From year_table where ano < " + stwchesi + " and asubj in (" + tttt[ddddd] + ") and ailsu in ( '1', '5') order by ano";
+                    sql = "Select aweekt, adate, aday, ailsu From year_table where ano < " + stwchesi + " and asubj in (" + changche_areas[subj_locate] + ") and ailsu in ( '1', '5') order by ano";
                 }
                 else if (subjectfirst == "국")
                 {
@@ -240,7 +240,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     sql = "Select aweekt, adate, aday, ailsu From year_table where ano < " + stwchesi + " and asubj = '" + subjectfirst + "' and ailsu in ( '1', '5') order by ano";
                 }
 
-                OleDbCommand comm2 = new OleDbCommand(sql, connT);
+                OleDbCommand comm2 = new OleDbCommand(sql, conn);
                 OleDbDataReader myReader2;
 
                 myReader2 = comm2.ExecuteReader();
@@ -367,7 +367,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                     if (hakgi != 2)
                     {
-                        if (ddddd != 0)
+                        if (subj_locate != 0)
                         {
                             if (takt == true)
                             {
@@ -382,13 +382,13 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         sb2.Replace("レ학년", nyunomal + "학년도 1학기");
                         sb2.Replace("レ학교", aschool[0] + " " + aschool[1]);
 
-                        if (subject[ddddd] == "창체")
+                        if (subject[subj_locate] == "창체")
                         {
                             sb2.Replace("단 원 명", "학습 주제");
                             sb2.Replace("학 습 주 제", "활동 내용");
                         }
 
-                        if (활동_교육과정_교애도야_input == null && subject[ddddd] == "창체")
+                        if (활동_교육과정_교애도야_input == null && subject[subj_locate] == "창체")
                         {
                             sb2.Replace("쪽수", "영역");
                         }
@@ -495,7 +495,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     auchesiwon_size2.Clear();
                     onipyoji2.Clear();
                     weekday4.Clear();
-                    zzz.Clear();
+                    event_subj.Clear();
 
                     if (likesort == true)
                     {
@@ -506,7 +506,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         sql = "Select sdan, ssub, scs, sct, sgs, sno, stjun From 창  where " + subject1 + " = ? order by sno";
                     }
 
-                    OleDbCommand comm4 = new OleDbCommand(sql, connTttt);
+                    OleDbCommand comm4 = new OleDbCommand(sql, connsj2);
                     comm4.Parameters.AddWithValue("@sortmall", sortparam);
                     OleDbDataReader myReader4;
 
@@ -572,7 +572,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                     if (subjectfirst == "창")
                     {
-                        sql = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + stwchesi + " and asubj in (" + tttt[ddddd] + ") and ailsu in ( '1', '5') order by ano";
+                        sql = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + stwchesi + " and asubj in (" + changche_areas[subj_locate] + ") and ailsu in ( '1', '5') order by ano";
                     }
                     else if (subjectfirst == "국")
                     {
@@ -583,7 +583,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         sql = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + stwchesi + " and asubj = '" + subjectfirst + "' and ailsu in ( '1', '5') order by ano";
                     }
 
-                    OleDbCommand comm6 = new OleDbCommand(sql, connT);
+                    OleDbCommand comm6 = new OleDbCommand(sql, conn);
                     OleDbDataReader myReader6;
 
                     myReader6 = comm6.ExecuteReader();
@@ -712,7 +712,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     }
                     string heightstring = height.ToString();
 
-                    if (ddddd != 0 || hakgi == 0 || hakgi == 1)
+                    if (subj_locate != 0 || hakgi == 0 || hakgi == 1)
                     {
                         if (takt == true)
                         {
@@ -729,13 +729,13 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                     sb2.Replace("レ높", heightstring);
 
-                    if (subject[ddddd] == "창체")
+                    if (subject[subj_locate] == "창체")
                     {
                         sb2.Replace("단 원 명", "학습 주제");
                         sb2.Replace("학 습 주 제", "활동 내용");
                     }
 
-                    if (활동_교육과정_교애도야_input == null && subject[ddddd] == "창체")
+                    if (활동_교육과정_교애도야_input == null && subject[subj_locate] == "창체")
                     {
                         sb2.Replace("쪽수", "영역");
                     }
@@ -785,8 +785,8 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                             }
                             else
                             {
-                                int asdfgh = Int32.Parse(weekday[i2]) - stwweek - 1;
-                                sb2.Replace("주1", bangsisu[1][asdfgh]);
+                                int bangws = Int32.Parse(weekday[i2]) - stwweek - 1;
+                                sb2.Replace("주1", bangsisu[1][bangws]);
                             }
                         }
                         else
@@ -827,26 +827,26 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     sb1.Replace("レ엔드로", rowsiu.ToString());
                 }
             }
-            connT.Close();
-            connTt.Close();
+            conn.Close();
+            connsj1.Close();
 
-            connTttt.Close();
+            connsj2.Close();
 
             sb1.Append(gsg.get_fromfile(pfdbadr + "5tail"));
 
             string filename = "";
             if (활동_교육과정_교애도야_input == null)
             {
-                foreach (string asdfg in subject)
+                foreach (string name in subject)
                 {
-                    filename = filename + asdfg + "_";
+                    filename = filename + name + "_";
                 }
             }
             else
             {
-                foreach (string asdfg in 활동_교육과정_교애도야_input)
+                foreach (string name in 활동_교육과정_교애도야_input)
                 {
-                    filename = filename + asdfg + "_";
+                    filename = filename + name + "_";
                 }
             }
 

@@ -74,7 +74,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             OleDbCommand cmd = new OleDbCommand(query, dc);
             OleDbDataReader drt = cmd.ExecuteReader();
             drt.Read();
-            int oowolll = int.Parse(drt[0].ToString());
+            int st2 = int.Parse(drt[0].ToString());
             int stw = int.Parse(drt[1].ToString());
             drt.Close();
 
@@ -121,10 +121,10 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 String subjq = subjn.Replace("'", "''"); //쿼리용 과목 이름
 
                 int count_ilsu;
-                int countlp, kljp, kk, hangck;
+                int countlp, paper_totrow, kk, hangck;
                 string onebyone;
-                int nd, sky, hwang, hwang_ck, hwangg;
-                String hwanggg;
+                int nd, sky, hwang, hwang_ck, row_height;
+                String row_heights;
 
                 weeklist1.Clear();
                 ilsulist1.Clear();
@@ -143,13 +143,13 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 hang_youngyuk1.Clear();
 
                 count_ilsu = 0;
-                query = "Select aweekt, adate, aday, ailsu From year_table where ano < " + oowolll + " and asubj = '" + subjq + "' and ailsu in ( '1', '4', '5') order by ano";
+                query = "Select aweekt, adate, aday, ailsu From year_table where ano < " + st2 + " and asubj = '" + subjq + "' and ailsu in ( '1', '4', '5') order by ano";
 
                 //국어의 경우 과목이 1과 2학기 구분 데이타베이스에서 같은 과목이라도 과목이름이 다름 국어의 경우 이를 통일하여 가져옴
                 if (subjn == "국")
-                    query = "Select aweekt, adate, aday, ailsu From year_table where ano < " + oowolll + " and asubj in ('국', '듣', '읽', '쓰') and ailsu in ( '1', '4', '5') order by ano"; //개학일 이전까지
+                    query = "Select aweekt, adate, aday, ailsu From year_table where ano < " + st2 + " and asubj in ('국', '듣', '읽', '쓰') and ailsu in ( '1', '4', '5') order by ano"; //개학일 이전까지
                 else if (subjn == "창")
-                    query = "Select aweekt, adate, aday, ailsu From year_table where ano < " + oowolll + " and asubj in (" + youngyuks[i] + ") and ailsu in ( '1', '4', '5') order by ano"; //개학일 이전까지
+                    query = "Select aweekt, adate, aday, ailsu From year_table where ano < " + st2 + " and asubj in (" + youngyuks[i] + ") and ailsu in ( '1', '4', '5') order by ano"; //개학일 이전까지
                 cmd = new OleDbCommand(query, dc);
                 drt = cmd.ExecuteReader();
                 while (drt.Read())
@@ -348,9 +348,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     hwang_ck = 0;
                     if ((nd > 1) && ((datelist1.Count + 1) % nd) > 0) //1페이지 이상 넘을 때 필요
                     { hwang_ck = 1; }
-                    hwangg = sky / (hwang + 1 + hwang_ck);
-                    if (hwangg > 4000) { hwangg = 4000; }
-                    hwanggg = hwangg.ToString(); //셀 높이
+                    row_height = sky / (hwang + 1 + hwang_ck);
+                    if (row_height > 4000) { row_height = 4000; }
+                    row_heights = row_height.ToString(); //셀 높이
 
                     if (hakgi != 2)
                     {
@@ -358,7 +358,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         issicreated = true;
 
                         sb.Append(tablehead); //위에부분
-                        sb.Replace("レ높", hwanggg);
+                        sb.Replace("レ높", row_heights);
                         sb.Replace("レ교과지도계획", pp.conv_subjfullname(subjn, youngyuks[i]) + " 교육과정 연간지도계획");
                         sb.Replace("レ학년", ayear_t + "학년도 1학기");
                         sb.Replace("レ학교", school[0] + " " + school[1]);
@@ -415,7 +415,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                             sb.Replace("レ과", subj1[j]);
                             sb.Replace("レ쪽", pp.get_text(pagelist1[j]));
                             sb.Replace("レ템", pp.get_text(changch1_yungryuk1[j]));
-                            sb.Replace("レ높", hwanggg);
+                            sb.Replace("レ높", row_heights);
                             sb.Replace("レ로에", countlp.ToString()); //모든 레 치환
                             all.Append(sb); sb.Remove(0, sb.Length);
                         }
@@ -424,12 +424,12 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         sb.Append(tablerow3);
                         issus2 = datelist1.Count;
                         sb.Replace("レ템", "▶ 1학기 총 시수: " + issus2 + "시간");
-                        sb.Replace("レ높", hwanggg);
+                        sb.Replace("レ높", row_heights);
                         sb.Replace("レ로에", countlp.ToString()); //모든 레 치환
                         all.Append(sb); sb.Remove(0, sb.Length);
 
-                        kljp = countlp + 1;
-                        all.Replace("レ로카운트", kljp.ToString());
+                        paper_totrow = countlp + 1;
+                        all.Replace("レ로카운트", paper_totrow.ToString());
                         all.Replace("レ엔드로", countlp.ToString());
                     }
                 }
@@ -453,11 +453,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 hang_youngyuk1.Clear();
                 count_ilsu = 0;
 
-                query = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + oowolll + " and asubj = '" + subjq + "' and ailsu in ( '1', '4', '5') order by ano";
+                query = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + st2 + " and asubj = '" + subjq + "' and ailsu in ( '1', '4', '5') order by ano";
                 if (subjn == "국")
-                    query = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + oowolll + " and asubj in ('국', '듣', '읽', '쓰') and ailsu in ( '1', '4', '5') order by ano";
+                    query = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + st2 + " and asubj in ('국', '듣', '읽', '쓰') and ailsu in ( '1', '4', '5') order by ano";
                 else if (subjn == "창")
-                    query = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + oowolll + " and asubj in (" + youngyuks[i] + ") and ailsu in ( '1', '4', '5') order by ano";
+                    query = "Select aweekt, adate, aday, ailsu From year_table where ano >= " + st2 + " and asubj in (" + youngyuks[i] + ") and ailsu in ( '1', '4', '5') order by ano";
 
                 OleDbCommand cmd9 = new OleDbCommand(query, dc);
                 drt = cmd9.ExecuteReader();
@@ -656,9 +656,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 hwang_ck = 0;
                 if ((nd > 1) && ((datelist1.Count + 1) % nd) > 0) //1페이지 이상 넘을 때 필요
                 { hwang_ck = 1; }
-                hwangg = sky / (hwang + 1 + hwang_ck);
-                if (hwangg > 4000) { hwangg = 4000; }
-                hwanggg = hwangg.ToString(); //셀 높이
+                row_height = sky / (hwang + 1 + hwang_ck);
+                if (row_height > 4000) { row_height = 4000; }
+                row_heights = row_height.ToString(); //셀 높이
 
                 if ((i != 0) || (hakgi == 0) || (hakgi == 1))
                 {
@@ -670,7 +670,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 sb.Replace("レ교과지도계획", pp.conv_subjfullname(subjn, youngyuks[i]) + " 교육과정 연간지도계획");
                 sb.Replace("レ학년", ayear_t + "학년도 2학기");
                 sb.Replace("レ학교", school[0] + " " + school[1]);
-                sb.Replace("レ높", hwanggg);
+                sb.Replace("レ높", row_heights);
 
                 if (subj == "창체")
                 {
@@ -734,7 +734,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     sb.Replace("レ과", subj1[j]);
                     sb.Replace("レ쪽", pp.get_text(pagelist1[j]));
                     sb.Replace("レ템", pp.get_text(changch1_yungryuk1[j]));
-                    sb.Replace("レ높", hwanggg);
+                    sb.Replace("レ높", row_heights);
                     sb.Replace("レ로에", countlp.ToString()); //모든 레 치환
                     all.Append(sb); sb.Remove(0, sb.Length);
                 }
@@ -745,12 +745,12 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                 sb.Replace("レ템", "▶ 2학기 총 시수: " + datelist1.Count + "시간    ▶ 연간 총 시수: " + totalissu + "시간");
 
-                sb.Replace("レ높", hwanggg);
+                sb.Replace("レ높", row_heights);
                 sb.Replace("レ로에", countlp.ToString()); //모든 레 치환
                 all.Append(sb); sb.Remove(0, sb.Length);
 
-                kljp = countlp + 1;
-                all.Replace("レ로카운트", kljp.ToString());
+                paper_totrow = countlp + 1;
+                all.Replace("レ로카운트", paper_totrow.ToString());
                 all.Replace("レ엔드로", countlp.ToString());
             }
 
