@@ -50,7 +50,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                 }
                 if (youngyuks.Count != subjlist.Count)
                 {
-                    System.Windows.Forms.MessageBox.Show("창체세부영역 오류! 과목수를 창체 세부영역과 같이 만드세요.");
+                    MessageBox.Show("창체세부영역 오류! 과목수를 창체 세부영역과 같이 만드세요.");
                     return;
                 }
             }
@@ -259,7 +259,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         }
                         catch
                         {
-                            System.Windows.Forms.MessageBox.Show("1학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
+                            MessageBox.Show("1학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
                         }
                         countlp++;
                     }
@@ -567,7 +567,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     }
                     catch
                     {
-                        System.Windows.Forms.MessageBox.Show("2학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
+                        MessageBox.Show("2학기 행사과목이 올바르게 적용되지 않았습니다. 행사설정을 다시 해 보세요.");
                     }
                     countlp++;
                 }

@@ -998,7 +998,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				sw335.Write(sb);
 				sw335.Close();
 
-				System.Diagnostics.Process.Start(@".\hwp\" + path11 + @".hwp");
+				Process.Start(@".\hwp\" + path11 + @".hwp");
 			}
 		}
     }

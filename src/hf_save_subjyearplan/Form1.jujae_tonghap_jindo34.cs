@@ -49,7 +49,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
 
 
-            string ayear = inicls.IniControl.getIni(".\\usd.ini", "login", "ayear");
+            string ayear = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
             string matp_db_str = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\year_table.mdb";
             string sj1_conns = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
@@ -71,7 +71,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             rs1.Close();
 
             bool w_exist = true;
-            if (inicls.IniControl.getIni(".\\sett.ini", "set", "st2week") != "1") w_exist = false;
+            if (IniControl.getIni(".\\sett.ini", "set", "st2week") != "1") w_exist = false;
             else week_j_count--;
 
             string filepp = ".\\prt_db\\sisucheck\\junae_tonghap3\\sisucheck_pfdb_";
@@ -90,11 +90,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             StringBuilder sb2 = new StringBuilder(10000);
             string footer_text = "</TABLE><CHAR /></TEXT></P><P ColumnBreak=\"false\" PageBreak=\"true\" ParaShape=\"1\" Style=\"0\"><TEXT CharShape=\"1\">";
 
-            string[] ust = inicls.IniControl.getIni(".\\usd.ini", "login", "user").Split('_');
+            string[] ust = IniControl.getIni(".\\usd.ini", "login", "user").Split('_');
 
-            string uname = inicls.IniControl.getIni(".\\usd.ini", "login", "aname");
+            string uname = IniControl.getIni(".\\usd.ini", "login", "aname");
 
-            string ayear2 = inicls.IniControl.getIni(".\\inis.ini", "ayear", "ayear");
+            string ayear2 = IniControl.getIni(".\\inis.ini", "ayear", "ayear");
             int week_countq;
 
 
@@ -102,7 +102,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             week_countq = 1;
 
-            string[] backc = inicls.IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
+            string[] backc = IniControl.getIni(".\\printhml.ini", "gyangsic", "gfont").Split('ロ');
             sb.Replace("レ폰트1", backc[4]);
             sb.Replace("レ폰트2", backc[0]);
             sb.Replace("レ폰트3", backc[3]);
