@@ -16,11 +16,13 @@ namespace tests
         private const string Spring = "▶ 1학기 총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), 바른 생활(1)";
         private const string Autumn = "▶ 2학기 총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), (1)";
 
-        // With more lessons than days, the totals count only the lessons printed, in both semesters.
+        // With more lessons than days, the totals count only the lessons printed, in both semesters,
+        // and no merged cell reaches past them.
         private static void TotalsOverrun(Action<Form1> job)
         {
             Sample.Overrun();
             using (Form1 form = new Form1()) job(form);
+            Sample.Cells(Jujae);
             List<string> texts = Sample.Texts(Jujae);
             Sample.Row(texts, Spring);
             Sample.Row(texts, Spring.Replace("1학기", "2학기"));

@@ -49,6 +49,24 @@ namespace tests
             throw new Xunit.Sdk.XunitException("No row " + string.Join(" | ", cells) + " in " + string.Join(" | ", texts));
         }
 
+        // Asserts that no two cells of a table of the document cover the same place.
+        public static void Cells(string path)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            foreach (XmlNode table in doc.SelectNodes("//TABLE"))
+            {
+                HashSet<string> covered = new HashSet<string>();
+                foreach (XmlElement cell in table.SelectNodes("ROW/CELL"))
+                {
+                    int row = int.Parse(cell.GetAttribute("RowAddr")), col = int.Parse(cell.GetAttribute("ColAddr"));
+                    for (int r = row; r < row + int.Parse(cell.GetAttribute("RowSpan")); r++)
+                        for (int c = col; c < col + int.Parse(cell.GetAttribute("ColSpan")); c++)
+                            if (!covered.Add(r + "," + c)) throw new Xunit.Sdk.XunitException("Cells overlap at row " + r + ", column " + c + " of " + path);
+                }
+            }
+        }
+
         // The text of every CHAR of an HML document, which must parse as XML.
         public static List<string> Texts(string path)
         {

@@ -265,6 +265,8 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						{
 							units.RemoveRange(dates.Count, extra_units);
 							subj_names.RemoveRange(dates.Count, extra_units);
+							big_titles.RemoveRange(dates.Count, extra_units);
+							so_titles.RemoveRange(dates.Count, extra_units);
 						}
 
 
@@ -683,6 +685,8 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 						{
 							units.RemoveRange(dates.Count, extra_units);
 							subj_names.RemoveRange(dates.Count, extra_units);
+							big_titles.RemoveRange(dates.Count, extra_units);
+							so_titles.RemoveRange(dates.Count, extra_units);
 						}
 
 

@@ -234,6 +234,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     {
                         lst3.RemoveRange(lst4.Count, gsc11);
                         lst12.RemoveRange(lst4.Count, gsc11);
+                        lst10.RemoveRange(lst4.Count, gsc11);
                     }
 
 
@@ -649,6 +650,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     {
                         lst3.RemoveRange(lst4.Count, gsc11);
                         lst12.RemoveRange(lst4.Count, gsc11);
+                        lst10.RemoveRange(lst4.Count, gsc11);
                     }
 
                     tori = 1;

@@ -260,6 +260,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     {
                         d_subj.RemoveRange(d_times.Count, count7);
                         d_jucp.RemoveRange(d_times.Count, count7);
+                        d_time7.RemoveRange(d_times.Count, count7);
                     }
 
                     xsxs2 = 1;
@@ -599,6 +600,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     {
                         d_subj.RemoveRange(d_times.Count, count7);
                         d_jucp.RemoveRange(d_times.Count, count7);
+                        d_time7.RemoveRange(d_times.Count, count7);
                     }
 
                     xsxs2 = 1;

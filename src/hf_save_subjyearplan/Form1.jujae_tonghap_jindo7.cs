@@ -225,6 +225,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
           if (extra_units > 0) {
             _sdan.RemoveRange(_adate.Count, extra_units);
             subj.RemoveRange(_adate.Count, extra_units);
+            big_title.RemoveRange(_adate.Count, extra_units);
           }
           tot3 = 1;
           string texttemp = "ㄲ";
@@ -472,6 +473,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
           if (extra_units > 0) {
             _sdan.RemoveRange(_adate.Count, extra_units);
             subj.RemoveRange(_adate.Count, extra_units);
+            big_title.RemoveRange(_adate.Count, extra_units);
           }
 
 

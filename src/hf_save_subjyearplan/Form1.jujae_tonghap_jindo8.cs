@@ -252,6 +252,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					{
 						y_what.RemoveRange(year_day.Count, n_year_count);
 						y_highlvl.RemoveRange(year_day.Count, n_year_count);
+						y_semo.RemoveRange(year_day.Count, n_year_count);
 					}
 					jujainum = 1;
 					string reye = "ㄹ";
@@ -566,6 +567,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 					{
 						y_what.RemoveRange(year_day.Count, n_year_count);
 						y_highlvl.RemoveRange(year_day.Count, n_year_count);
+						y_semo.RemoveRange(year_day.Count, n_year_count);
 					}
 					jujainum = 1;
 					string reye = "ㄹ";
