@@ -243,6 +243,14 @@ namespace tests
                 "독서의 날", "-독서의 날-", "1/1", "", "◈독서의 날", "2", "3.9~3.13", "1. 시의 세계", "비유 찾기");
             Sample.Row(texts, "16~19", "", "▶ 1학기 총 시수: 3시간");
             Sample.Row(texts, "1", "8.24~8.28", "5. 글쓰기", "겪은 일 쓰기", "1/1", "80~83", "", "▶ 2학기 총 시수: 1시간    ▶ 연간 총 시수: 4시간");
+
+            // A later subject with no first-semester lessons counts none of the earlier one's in its yearly total.
+            Databases.Exec("bin/year_table.mdb", "INSERT INTO year_table VALUES (6, '20', '8.25', '화', '1', '통');");
+            Databases.Exec("bin/sj2.mdb", "INSERT INTO 통 (sno, sdan, ssub, scs, sct, sgs, stjun, ayoung) VALUES (1, '5. 가을', '가을 길', '1', '1', '50~51', '', '');");
+            using (Form1 form = new Form1()) form.save_sisucheck_jindo_week_hml_selectedsubj_f(new List<string> { "국어", "통합" }, 0, null);
+            texts = Sample.Texts("hwp/국어_통합.hwp");
+            Sample.Row(texts, "▶ 2학기 총 시수: 1시간    ▶ 연간 총 시수: 4시간");
+            Sample.Row(texts, "50~51", "", "▶ 2학기 총 시수: 1시간    ▶ 연간 총 시수: 1시간");
         }
     }
 }
