@@ -96,6 +96,11 @@ namespace tests
             Sample.Row(texts, "약속", "▶총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), 바른 생활(1)");
             Sample.Row(texts, "가을", "◆서울 2학기", "<학습시기: 8월 4주>", "주제 설명", "가을 프로젝트");
             Sample.Row(texts, "노래", "▶총 시수: 2시간   ▶슬기로운 생활(1), 즐거운 생활(1)");
+
+            // A title with a character a file name can't hold still names the document.
+            Databases.Exec("bin/sj1.mdb", "UPDATE tong SET big_title = '봄/여름' WHERE ano = 1;");
+            using (Form1 form = new Form1()) form.save_jujae_tonghap_jindo5(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_jujaea, true, true);
+            Assert.True(File.Exists("hwp/주제통합프로젝트_봄-여름.hwp"));
         }
 
         [Fact]

@@ -458,6 +458,7 @@ public partial class Form1 : Form
 
         if (firstdaejujae == "") { firstdaejujae = "주제통합프로젝트"; }
         filename = firstdaejujae;
+        foreach (string no_fil in new string[] { @"\", "/", "*", "?", "<", ">", "|", ":", "\"" }) { filename = filename.Replace(no_fil, "-"); }
 
         StreamWriter sw1 = new StreamWriter(".\\hwp\\" + filename + ".hwp");
         sw1.Write(hml);

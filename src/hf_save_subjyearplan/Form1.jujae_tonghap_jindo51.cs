@@ -443,7 +443,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             wprtstr.Append(dami.get_fromfile(wpre + "5tail"));
             string hwpname = wsave_namejin;
             if (hwpname == "") hwpname = "주제통합프로젝트";
-            string[] no_fil_same = { @"\", @"/", "*", "?", "<", ">", "|" };
+            string[] no_fil_same = { @"\", @"/", "*", "?", "<", ">", "|", ":", "\"" };
             foreach (string wb in no_fil_same)
             {
                 hwpname = hwpname.Replace(wb, "-");

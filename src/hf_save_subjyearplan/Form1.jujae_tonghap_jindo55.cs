@@ -489,7 +489,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             if (createfilename == "")
                 createfilename = "주제통합프로젝트";
 
-            String[] jrqq = new String[] { @"\", @"/", @"*", @"?", @"<", @">", @"|" };
+            String[] jrqq = new String[] { @"\", @"/", @"*", @"?", @"<", @">", @"|", @":", "\"" };
             foreach (String one1 in jrqq)
                 createfilename = createfilename.Replace(one1, "-");
 
