@@ -204,6 +204,11 @@ namespace tests
             Sample.Row(texts, "주", "날짜", "요일", "학습 주제", "활동 내용", "차시", "영역", "비 고");
             Sample.Row(texts, "1", "3.2", "월", "입학 적응", "학교 둘러보기", "1/2", "자율", "교실", "2", "3.9", "월", "친구 사귀기");
             Sample.Row(texts, "2", "8.31", "월", "입학 적응", "2학기 다짐", "1/1", "자율", "", "▶ 2학기 총 시수: 1시간    ▶ 연간 총 시수: 3시간");
+
+            // The chosen topic stands in the title as it is written.
+            Databases.Exec("bin/sj1.mdb", "UPDATE 창 SET sdan = '''나''와 <너>' WHERE sdan = '입학 적응';");
+            using (Form1 form = new Form1()) form.save_changeche_jujae_f(1, false, "'나'와 <너>", false);
+            Sample.Row(Sample.Texts("hwp/창체.hwp"), "'나'와 <너> 연간지도계획");
         }
 
         [Fact]

@@ -28,7 +28,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             }
 
             String subject2 = "";
-            subject2 = sortmall.Replace("'", "''");
+            subject2 = sortmall;
 
             String sortparam = sortmall;
             if (likesort == true)
@@ -377,7 +377,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                         takt = true;
 
                         sb2.Append(pf1pre);
-                        sb2.Replace("レ교과지도계획", subject2 + " 연간지도계획");
+                        sb2.Replace("レ교과지도계획", gsg.get_text(subject2) + " 연간지도계획");
                     
                         sb2.Replace("レ학년", nyunomal + "학년도 1학기");
                         sb2.Replace("レ학교", aschool[0] + " " + aschool[1]);
@@ -723,7 +723,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
                     sb2.Append(pf1pre);
 
-                    sb2.Replace("レ교과지도계획", subject2 + " 연간지도계획");
+                    sb2.Replace("レ교과지도계획", gsg.get_text(subject2) + " 연간지도계획");
                     sb2.Replace("レ학년", nyunomal + "학년도 2학기");
                     sb2.Replace("レ학교", aschool[0] + " " + aschool[1]);
 
