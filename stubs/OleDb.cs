@@ -2,7 +2,8 @@
 // Mono's OleDb throws NotImplemented. Only the members this library calls. It hands the SQL on to
 // SQLite through Mono.Data.Sqlite: "Data Source=bin\sj1.mdb" opens the SQLite file bin/sj1.mdb,
 // which must exist, as with Jet. '?' parameters bind by position, whatever their name; integer
-// values come back as Int32, as Jet's Long Integer does. Compiled only off Windows.
+// values come back as Int32, as Jet's Long Integer does. Closing a connection closes the readers
+// it opened and lets go of the file. Compiled only off Windows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,10 +11,11 @@ using Mono.Data.Sqlite;
 
 namespace System.Data.OleDb
 {
-    public class OleDbConnection
+    public class OleDbConnection : IDisposable
     {
         private string path;
         internal SqliteConnection sqlite;
+        internal List<IDisposable> readers = new List<IDisposable>();
 
         public OleDbConnection(string connectionString)
         {
@@ -39,7 +41,14 @@ namespace System.Data.OleDb
 
         public void Close()
         {
+            foreach (IDisposable reader in readers) reader.Dispose();
+            readers.Clear();
             if (sqlite != null) sqlite.Close();
+        }
+
+        public void Dispose()
+        {
+            Close();
         }
     }
 
@@ -84,12 +93,16 @@ namespace System.Data.OleDb
 
         public OleDbDataReader ExecuteReader()
         {
-            return new OleDbDataReader(make().ExecuteReader());
+            SqliteCommand cmd = make();
+            SqliteDataReader reader = cmd.ExecuteReader();
+            connection.readers.Add(reader);
+            connection.readers.Add(cmd);
+            return new OleDbDataReader(reader);
         }
 
         public object ExecuteScalar()
         {
-            return OleDbDataReader.jet_value(make().ExecuteScalar());
+            using (SqliteCommand cmd = make()) return OleDbDataReader.jet_value(cmd.ExecuteScalar());
         }
     }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using Xunit;
@@ -38,6 +39,17 @@ namespace tests
             Assert.Equal(new string[] {
                 "주\t날짜\t요일\t단원\t학습주제\t차시\t쪽수\t비고",
                 "20\t8.24\t월\t5. 글쓰기\t겪은 일 쓰기\t1/2\t80~83\t" }, File.ReadAllLines("sjj2.hwp"));
+
+            // A run that fails, here on a time table without the second semester's start, leaves no database open.
+            string dir = Workdir.Make();
+            Assert.ThrowsAny<Exception>(() =>
+            {
+                using (dravalio.schoolmaster.hf_save_subjyearplan.Form1 form = new dravalio.schoolmaster.hf_save_subjyearplan.Form1())
+                {
+                    form.save_sisucheck_lorraria_nal_hml_selectedsubj_f_hwpctrl(new List<string> { "국어" }, 1, null);
+                }
+            });
+            Assert.Equal(0, Workdir.OpenFiles(dir));
         }
 
         [Fact]

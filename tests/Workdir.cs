@@ -20,6 +20,18 @@ namespace tests
             return dir;
         }
 
+        // How many files under dir the process holds open (the databases a job left open).
+        public static int OpenFiles(string dir)
+        {
+            int open = 0;
+            foreach (string fd in Directory.GetFiles("/proc/self/fd"))
+            {
+                Mono.Unix.UnixSymbolicLinkInfo link = new Mono.Unix.UnixSymbolicLinkInfo(fd);
+                if (link.HasContents && link.ContentsPath.StartsWith(dir)) open++;
+            }
+            return open;
+        }
+
         private static void Copy(string from, string to)
         {
             Directory.CreateDirectory(to);

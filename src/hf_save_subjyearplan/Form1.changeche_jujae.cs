@@ -71,12 +71,12 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             
             string 년도정보 = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
-            OleDbConnection conn = new OleDbConnection(this.ConStr);
+            using OleDbConnection conn = new OleDbConnection(this.ConStr);
             conn.Open();
-            OleDbConnection connsj1 = new OleDbConnection(this.ConStrsj1);
+            using OleDbConnection connsj1 = new OleDbConnection(this.ConStrsj1);
             connsj1.Open();
 
-            OleDbConnection connsj2 = new OleDbConnection(this.ConStrsj2);
+            using OleDbConnection connsj2 = new OleDbConnection(this.ConStrsj2);
             connsj2.Open();
 
             String sql;

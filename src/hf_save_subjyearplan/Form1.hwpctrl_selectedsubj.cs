@@ -17,7 +17,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             progressBar1.Value = 0;
 
             g_siilsu_get.Form1 f1 = new g_siilsu_get.Form1(1);
-            hwpctrl_hamsu.Form1 hm1 = new hwpctrl_hamsu.Form1();
+            using hwpctrl_hamsu.Form1 hm1 = new hwpctrl_hamsu.Form1();
 
             List<string> weeks = new List<string>(150);//주
             List<string> dates = new List<string>(150);//날짜
@@ -59,9 +59,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             
            string ayear = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
-            OleDbConnection conn1 = new OleDbConnection(ConStr);
-            OleDbConnection conn2 = new OleDbConnection(ConStrsj1);
-            OleDbConnection conn3 = new OleDbConnection(ConStrsj2);
+            using OleDbConnection conn1 = new OleDbConnection(ConStr);
+            using OleDbConnection conn2 = new OleDbConnection(ConStrsj1);
+            using OleDbConnection conn3 = new OleDbConnection(ConStrsj2);
 
 
             conn1.Open();

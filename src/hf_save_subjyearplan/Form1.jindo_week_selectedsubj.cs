@@ -57,17 +57,17 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             String connectionStrsj = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sm_md.mdb";
 
-            OleDbConnection dc = new OleDbConnection(ConStr);
+            using OleDbConnection dc = new OleDbConnection(ConStr);
             dc.Open();
 
-            OleDbConnection dc1 = new OleDbConnection(ConStrsj1);
+            using OleDbConnection dc1 = new OleDbConnection(ConStrsj1);
             dc1.Open();
 
-            OleDbConnection dc2 = new OleDbConnection(ConStrsj2);
+            using OleDbConnection dc2 = new OleDbConnection(ConStrsj2);
             dc2.Open();
 
             // DATA Source와 Provide를 이용해 Mdb DB와 연결될 커넥션 준비
-            OleDbConnection dbcon = new OleDbConnection(connectionStrsj);
+            using OleDbConnection dbcon = new OleDbConnection(connectionStrsj);
             dbcon.Open();
 
             String query = "Select st2, stw From time_table where u1 = '2'"; //개학일 이후부터

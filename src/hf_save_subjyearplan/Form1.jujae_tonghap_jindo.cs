@@ -86,13 +86,13 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             string cconn =
                 "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
 
-            OleDbConnection ad = new OleDbConnection(aconn);
+            using OleDbConnection ad = new OleDbConnection(aconn);
             ad.Open();
 
-            OleDbConnection bd = new OleDbConnection(bconn);
+            using OleDbConnection bd = new OleDbConnection(bconn);
             bd.Open();
 
-            OleDbConnection cd = new OleDbConnection(cconn);
+            using OleDbConnection cd = new OleDbConnection(cconn);
             cd.Open();
 
             // 교과 진도표 기간 //

@@ -102,13 +102,13 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 				string sisul1 = @"bin\sj1.mdb";
 				string sisul2 = @"bin\sj2.mdb";
 
-				OleDbConnection year_table_db_conn = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + ayeartable_db);
+				using OleDbConnection year_table_db_conn = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + ayeartable_db);
 				year_table_db_conn.Open();
 				
-				OleDbConnection recheck1_file_conn1 = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sisul1);
+				using OleDbConnection recheck1_file_conn1 = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sisul1);
 				recheck1_file_conn1.Open();
 				
-				OleDbConnection recheck1_file_conn2 = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sisul2);
+				using OleDbConnection recheck1_file_conn2 = new OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + sisul2);
 				recheck1_file_conn2.Open();
 				
 

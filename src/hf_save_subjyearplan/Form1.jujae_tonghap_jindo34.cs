@@ -54,11 +54,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             string matp_db_str = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\year_table.mdb";
             string sj1_conns = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
             string sj2_conns = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
-            OleDbConnection matp_db = new OleDbConnection(matp_db_str);
+            using OleDbConnection matp_db = new OleDbConnection(matp_db_str);
             matp_db.Open();
-            OleDbConnection rsrc1_db = new OleDbConnection(sj1_conns);
+            using OleDbConnection rsrc1_db = new OleDbConnection(sj1_conns);
             rsrc1_db.Open();
-            OleDbConnection rsrc2_db = new OleDbConnection(sj2_conns);
+            using OleDbConnection rsrc2_db = new OleDbConnection(sj2_conns);
             rsrc2_db.Open();
 
             string sqls = "Select st2, stw From time_table where u1 = '2'";

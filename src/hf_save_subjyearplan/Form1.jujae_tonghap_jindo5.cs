@@ -84,10 +84,10 @@ public partial class Form1 : Form
         string dbpath2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
 
 
-        OleDbConnection conn1 = new OleDbConnection(dbpath1);
+        using OleDbConnection conn1 = new OleDbConnection(dbpath1);
         conn1.Open();
 
-        OleDbConnection con_n = new OleDbConnection(dbpath2);
+        using OleDbConnection con_n = new OleDbConnection(dbpath2);
         con_n.Open();
 
         // 대체로 쓰는 파일 넣기

@@ -68,9 +68,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             string wf2 = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\sj1.mdb";
             string wf1 = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\sj2.mdb";
-            OleDbConnection Connsj1 = new OleDbConnection(wf2);
+            using OleDbConnection Connsj1 = new OleDbConnection(wf2);
             Connsj1.Open();
-            OleDbConnection Connsj2 = new OleDbConnection(wf1);
+            using OleDbConnection Connsj2 = new OleDbConnection(wf1);
             Connsj2.Open();
 
             string wpre = @".\prt_db\sisucheck\junae_tonghap51\sisucheck_pfdb_";
@@ -458,7 +458,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
         private string get_jujaetong_sigi(string hakgi, string ano)
         {
-            OleDbConnection Connsj = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj" + hakgi + ".mdb");
+            using OleDbConnection Connsj = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=sj" + hakgi + ".mdb");
             Connsj.Open();
             string wsigi = get_jujaetong_sigi(ano, Connsj);
             Connsj.Close();

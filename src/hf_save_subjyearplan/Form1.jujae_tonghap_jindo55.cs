@@ -74,9 +74,9 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             String conn1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
             String conn2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
-            OleDbConnection connj1 = new OleDbConnection(conn1);
+            using OleDbConnection connj1 = new OleDbConnection(conn1);
             connj1.Open();
-            OleDbConnection connj2 = new OleDbConnection(conn2);
+            using OleDbConnection connj2 = new OleDbConnection(conn2);
             connj2.Open();
 
             String local_path = ".\\prt_db\\sisucheck\\junae_tonghap55\\sisucheck_pfdb_";

@@ -83,11 +83,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
             string t_database1 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
             string t_database2 = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
 
-            OleDbConnection conn = new OleDbConnection(t_database_home);
+            using OleDbConnection conn = new OleDbConnection(t_database_home);
             conn.Open();
-            OleDbConnection conn1 = new OleDbConnection(t_database1);
+            using OleDbConnection conn1 = new OleDbConnection(t_database1);
             conn1.Open();
-            OleDbConnection conn2 = new OleDbConnection(t_database2);
+            using OleDbConnection conn2 = new OleDbConnection(t_database2);
             conn2.Open();
 
 

@@ -77,11 +77,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan {
       string q1 = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\year_table.mdb";
       string q1_1 = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\sj1.mdb";
       string q1_2 = @"Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\sj2.mdb";
-      OleDbConnection conn1 = new OleDbConnection(q1);
+      using OleDbConnection conn1 = new OleDbConnection(q1);
       conn1.Open();
-      OleDbConnection conn1_1 = new OleDbConnection(q1_1);
+      using OleDbConnection conn1_1 = new OleDbConnection(q1_1);
       conn1_1.Open();
-      OleDbConnection conn1_2 = new OleDbConnection(q1_2);
+      using OleDbConnection conn1_2 = new OleDbConnection(q1_2);
       conn1_2.Open();
       string q = "Select st2, stw From time_table where u1 = '2'";
       OleDbCommand cmd1 = new OleDbCommand(q, conn1);

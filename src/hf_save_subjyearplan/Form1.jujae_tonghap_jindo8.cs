@@ -83,11 +83,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 			string c_n_edit = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj1.mdb";
 			string c_n_hopa = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\sj2.mdb";
 
-			OleDbConnection cn_nyear = new OleDbConnection(c_n_year);
+			using OleDbConnection cn_nyear = new OleDbConnection(c_n_year);
 			cn_nyear.Open();
-			OleDbConnection cn_edit = new OleDbConnection(c_n_edit);
+			using OleDbConnection cn_edit = new OleDbConnection(c_n_edit);
 			cn_edit.Open();
-			OleDbConnection cn_hopa = new OleDbConnection(c_n_hopa);
+			using OleDbConnection cn_hopa = new OleDbConnection(c_n_hopa);
 			cn_hopa.Open();
 
 			string sql1 = "Select st2, stw From time_table where u1 = '2'";

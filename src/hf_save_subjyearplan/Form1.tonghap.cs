@@ -47,11 +47,11 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
 
             string year_24 = IniControl.getIni(".\\usd.ini", "login", "ayear");
 
-            OleDbConnection conn = new OleDbConnection(ConStr);
+            using OleDbConnection conn = new OleDbConnection(ConStr);
             conn.Open();
-            OleDbConnection connsj1 = new OleDbConnection(ConStrsj1);
+            using OleDbConnection connsj1 = new OleDbConnection(ConStrsj1);
             connsj1.Open();
-            OleDbConnection connsj2 = new OleDbConnection(ConStrsj2);
+            using OleDbConnection connsj2 = new OleDbConnection(ConStrsj2);
             connsj2.Open();
 
             OleDbCommand cmd = new OleDbCommand("Select st2, stw From time_table where u1 = '2'", conn);
