@@ -65,6 +65,10 @@ namespace tests
 
             Assert.Equal(new string[] { "1", "", "2" }, bangsisu[0]);
             Assert.Equal(new string[] { "", "1" }, bangsisu[1]);
+
+            string dir = Workdir.Make();
+            Assert.ThrowsAny<Exception>(() => new dravalio.schoolmaster.g_siilsu_get.Form1(1).conv_bangsisu());
+            Assert.Equal(0, Workdir.OpenFiles(dir));
         }
     }
 }

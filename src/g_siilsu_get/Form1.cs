@@ -101,7 +101,7 @@ namespace dravalio.schoolmaster.g_siilsu_get
             bangsisu[0] = new List<string>(30);
             bangsisu[1] = new List<string>(30);
 
-            OleDbConnection conn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\year_table.mdb");
+            using OleDbConnection conn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=bin\\year_table.mdb");
             conn.Open();
             OleDbCommand cmd = new OleDbCommand("Select st2, stw From time_table where u1 = '2'", conn);
             OleDbDataReader dr = cmd.ExecuteReader();
