@@ -15,7 +15,7 @@ namespace System.Data.OleDb
     {
         private string path;
         internal SqliteConnection sqlite;
-        internal List<IDisposable> readers = new List<IDisposable>();
+        internal List<IDisposable> opened = new List<IDisposable>(); // readers and their commands
 
         public OleDbConnection(string connectionString)
         {
@@ -41,8 +41,8 @@ namespace System.Data.OleDb
 
         public void Close()
         {
-            foreach (IDisposable reader in readers) reader.Dispose();
-            readers.Clear();
+            foreach (IDisposable one in opened) one.Dispose();
+            opened.Clear();
             if (sqlite != null) sqlite.Close();
         }
 
@@ -95,8 +95,8 @@ namespace System.Data.OleDb
         {
             SqliteCommand cmd = make();
             SqliteDataReader reader = cmd.ExecuteReader();
-            connection.readers.Add(reader);
-            connection.readers.Add(cmd);
+            connection.opened.Add(reader);
+            connection.opened.Add(cmd);
             return new OleDbDataReader(reader);
         }
 

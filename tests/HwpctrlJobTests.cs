@@ -40,16 +40,7 @@ namespace tests
                 "주\t날짜\t요일\t단원\t학습주제\t차시\t쪽수\t비고",
                 "20\t8.24\t월\t5. 글쓰기\t겪은 일 쓰기\t1/2\t80~83\t" }, File.ReadAllLines("sjj2.hwp"));
 
-            // A run that fails, here on a time table without the second semester's start, leaves no database open.
-            string dir = Workdir.Make();
-            Assert.ThrowsAny<Exception>(() =>
-            {
-                using (dravalio.schoolmaster.hf_save_subjyearplan.Form1 form = new dravalio.schoolmaster.hf_save_subjyearplan.Form1())
-                {
-                    form.save_sisucheck_lorraria_nal_hml_selectedsubj_f_hwpctrl(new List<string> { "국어" }, 1, null);
-                }
-            });
-            Assert.Equal(0, Workdir.OpenFiles(dir));
+            Workdir.NothingOpen(form => form.save_sisucheck_lorraria_nal_hml_selectedsubj_f_hwpctrl(new List<string> { "국어" }, 1, null), false);
         }
 
         [Fact]

@@ -28,16 +28,6 @@ namespace tests
             Sample.Row(texts, Spring.Replace("1학기", "2학기"));
         }
 
-        // A run that fails, on a time table without the second semester's start or on a printhml.ini
-        // without the fonts, leaves no database open.
-        private static void NothingOpen(Action<Form1> job, bool no_fonts)
-        {
-            string dir = Workdir.Make();
-            if (no_fonts) File.WriteAllText("printhml.ini", "[gyangsic]\n");
-            Assert.ThrowsAny<Exception>(() => { using (Form1 form = new Form1()) job(form); });
-            Assert.Equal(0, Workdir.OpenFiles(dir));
-        }
-
         [Fact]
         public void jindo_writes_both_semesters_by_date()
         {
@@ -52,7 +42,7 @@ namespace tests
             Sample.Row(texts, "2", "8.31", "월", "학기말 총정리", "한 학기 동안 배운 내용 총정리하기", "1/1", "", "", Autumn);
 
             TotalsOverrun(form => form.save_jujae_tonghap_jindo(0, true, bigo_joung.b_sigi));
-            NothingOpen(form => form.save_jujae_tonghap_jindo(1, true, bigo_joung.b_sigi), false);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo(1, true, bigo_joung.b_sigi), false);
         }
 
         [Fact]
@@ -69,7 +59,7 @@ namespace tests
             Assert.DoesNotContain("2026학년도 2학기", texts);
 
             TotalsOverrun(form => form.save_jujae_tonghap_jindo2(0, bigo_joung.b_page));
-            NothingOpen(form => form.save_jujae_tonghap_jindo2(1, bigo_joung.b_page), false);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo2(1, bigo_joung.b_page), false);
         }
 
         [Fact]
@@ -89,7 +79,7 @@ namespace tests
             Sample.Row(texts, "3/3", Spring);
 
             TotalsOverrun(form => form.save_jujae_tonghap_jindo34(0, bigo_joung.b_chasi, true, true));
-            NothingOpen(form => form.save_jujae_tonghap_jindo34(1, bigo_joung.b_chasi, true, true), false);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo34(1, bigo_joung.b_chasi, true, true), false);
         }
 
         [Fact]
@@ -114,7 +104,7 @@ namespace tests
             Databases.Exec("bin/sj1.mdb", "UPDATE tong SET big_title = '봄/여름' WHERE ano = 1;");
             using (Form1 form = new Form1()) form.save_jujae_tonghap_jindo5(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_jujaea, true, true);
             Assert.True(File.Exists("hwp/주제통합프로젝트_봄-여름.hwp"));
-            NothingOpen(form => form.save_jujae_tonghap_jindo5(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_jujaea, true, true), true);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo5(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_jujaea, true, true), true);
         }
 
         [Fact]
@@ -131,7 +121,7 @@ namespace tests
             Sample.Row(texts, "◆서울 1학기", "<학습시기: 3월 2일 ~ 3월 9일>");
             Sample.Row(texts, "봄 꽃", "3.2(월)", "슬기로운 생활", "봄 꽃 관찰하기", "1. 봄 동산(1~3)", "1/3", "3.3(화)");
             Sample.Row(texts, "3/3", "▶총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), 바른 생활(1)");
-            NothingOpen(form => form.save_jujae_tonghap_jindo51(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_chasi, true), true);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo51(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_chasi, true), true);
         }
 
         [Fact]
@@ -150,7 +140,7 @@ namespace tests
                 "(국) 2국01-01 ☞ 소리 내어 읽기", "(슬) 2슬01-02 ☞ 봄 꽃 관찰", "3월 1주");
             Sample.Row(texts, "2즐01-01 ☞ 노래 익히기", "3월 1주");
             Sample.Row(texts, "3월 2주", "▶총 시수: 3시간   ▶슬기로운 생활(1), 즐거운 생활(1), 바른 생활(1)");
-            NothingOpen(form => form.save_jujae_tonghap_jindo55(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_sigi), true);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo55(new List<string> { "1" }, new List<string> { "1" }, bigo_joung.b_sigi), true);
         }
 
         [Fact]
@@ -166,7 +156,7 @@ namespace tests
             Sample.Row(texts, "학기말 총정리", "1/1", "", Autumn);
 
             TotalsOverrun(form => form.save_jujae_tonghap_jindo6(0, bigo_joung.b_sigi, true));
-            NothingOpen(form => form.save_jujae_tonghap_jindo6(1, bigo_joung.b_sigi, true), false);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo6(1, bigo_joung.b_sigi, true), false);
         }
 
         [Fact]
@@ -184,7 +174,7 @@ namespace tests
             Assert.Contains("FaceColor=\"15132390\"", hml);
 
             TotalsOverrun(form => form.save_jujae_tonghap_jindo7(0, bigo_joung.b_sigi, true));
-            NothingOpen(form => form.save_jujae_tonghap_jindo7(1, bigo_joung.b_sigi, true), false);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo7(1, bigo_joung.b_sigi, true), false);
         }
 
         [Fact]
@@ -202,7 +192,7 @@ namespace tests
             Assert.Contains("<FONT Id=\"2\" Name=\"굴림\" Type=\"ttf\"/>", File.ReadAllText(Jujae));
 
             TotalsOverrun(form => form.save_jujae_tonghap_jindo8(0, bigo_joung.b_chasi, true));
-            NothingOpen(form => form.save_jujae_tonghap_jindo8(1, bigo_joung.b_chasi, true), false);
+            Workdir.NothingOpen(form => form.save_jujae_tonghap_jindo8(1, bigo_joung.b_chasi, true), false);
         }
 
         [Fact]
@@ -228,7 +218,7 @@ namespace tests
             Databases.Exec("bin/sj1.mdb", "UPDATE 창 SET sdan = '''나''와 <너>' WHERE sdan = '입학 적응';");
             using (Form1 form = new Form1()) form.save_changeche_jujae_f(1, false, "'나'와 <너>", false);
             Sample.Row(Sample.Texts("hwp/창체.hwp"), "'나'와 <너> 연간지도계획");
-            NothingOpen(form => form.save_changeche_jujae_f(1, false, "입학 적응", false), false);
+            Workdir.NothingOpen(form => form.save_changeche_jujae_f(1, false, "입학 적응", false), false);
         }
 
         [Fact]
@@ -251,7 +241,7 @@ namespace tests
             Sample.Row(texts, "【즐】 ", "▶ 1학기 통합교과 총 시수: 3시간 [바생:1, 슬생:1, 즐생:1]");
             Sample.Row(texts, "1", "8.24", "월", "5. 가을", "가을 길", "1/1", "50~51", "【슬】 ",
                 "▶ 2학기 총 시수: 1시간 [바생:0, 슬생:0, 즐생:0]    ▶ 연간 총 시수: 4시간 [바생:1, 슬생:1, 즐생:1]");
-            NothingOpen(form => form.save_tonghap(1), false);
+            Workdir.NothingOpen(form => form.save_tonghap(1), false);
         }
 
         [Fact]
@@ -282,7 +272,7 @@ namespace tests
             texts = Sample.Texts("hwp/국어_통합.hwp");
             Sample.Row(texts, "▶ 2학기 총 시수: 1시간    ▶ 연간 총 시수: 4시간");
             Sample.Row(texts, "50~51", "", "▶ 2학기 총 시수: 1시간    ▶ 연간 총 시수: 1시간");
-            NothingOpen(form => form.save_sisucheck_jindo_week_hml_selectedsubj_f(new List<string> { "국어" }, 1, null), false);
+            Workdir.NothingOpen(form => form.save_sisucheck_jindo_week_hml_selectedsubj_f(new List<string> { "국어" }, 1, null), false);
         }
     }
 }

@@ -20,6 +20,19 @@ namespace tests
             return dir;
         }
 
+        // A run that fails, on a time table without the second semester's start or on a printhml.ini
+        // without the fonts, leaves no database open.
+        public static void NothingOpen(Action<dravalio.schoolmaster.hf_save_subjyearplan.Form1> job, bool no_fonts)
+        {
+            string dir = Make();
+            if (no_fonts) File.WriteAllText("printhml.ini", "[gyangsic]\n");
+            Xunit.Assert.ThrowsAny<Exception>(() =>
+            {
+                using (dravalio.schoolmaster.hf_save_subjyearplan.Form1 form = new dravalio.schoolmaster.hf_save_subjyearplan.Form1()) job(form);
+            });
+            Xunit.Assert.Equal(0, OpenFiles(dir));
+        }
+
         // How many files under dir the process holds open (the databases a job left open).
         public static int OpenFiles(string dir)
         {

@@ -434,7 +434,7 @@ namespace dravalio.schoolmaster.hf_save_subjyearplan
                     }
                 }
 
-                if (hakgi != 1) { issus2 = datelist1.Count; } else if (hakgi == 1) { continue; }
+                if (hakgi != 1) { issus2 = datelist1.Count; } else { continue; }
 
                 weeklist1.Clear();
                 ilsulist1.Clear();
